@@ -6,6 +6,6 @@ using UnityEngine;
 public class AboutBackButton : MonoBehaviour {
 
 	void OnClick(){
-		UIManager.GetInstance().ShowView(UIManager.VIEW_TYPE_MAIN_MENU);
+		UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
 	}
 }

@@ -1358,6 +1358,7 @@ public class GameEngine : MonoBehaviour
 				if (disappear)
 				{
 					_switchingPass = true;
+					ComboManager.GetInstance().Right();
 					StepPanel.GetInstance().NextStep();
 				}
 				

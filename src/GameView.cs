@@ -28,7 +28,6 @@ public class GameView : MonoBehaviour
 	private UIPanel _newScorePanel;
 	private UIPanel _pausePanel;
 	private UILabel _scoreLabel;
-	private NumberLabel _scoreScript;
 	private bool timeupStart = false;
 	private int timeupFrameCount = 0;
 	private bool _pause = false;
@@ -376,7 +375,7 @@ public class GameView : MonoBehaviour
 		_stage = 0;
 		_score = 0;
 		
-		((_nextStagePanel.GetComponent(typeof(NextStageClick)) as NextStageClick).SetStage(_stage+1));
+		(_nextStagePanel.GetComponent(typeof(NextStageClick)) as NextStageClick).SetStage(_stage+1);
 		_nextStagePanel.transform.localPosition = new Vector3(0f, 0f, -2f);
 		// Scales the next-stage panel in over tweenInTime, and NextStage plays its sound when the
 		// tween finishes.

@@ -13,10 +13,10 @@ public class MessageOKButton : MonoBehaviour {
 		switch(MessageWindow.GetInstance().Type){
 			case MessageWindow.MESSAGE_WINDOW_NEW_GAME_CONFIRM:
 				UserManager.GetInstance().Stage = 1;
-				UIManager.GetInstance().ShowView(UIManager.VIEW_TYPE_GAME);
+				UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_GAME);
 				break;
 			case MessageWindow.MESSAGE_WINDOW_BUY_CORNS_CONFIRM:
-				UIManager.GetInstance().ShowView(UIManager.VIEW_TYPE_PURCHASE_CORNS);
+				UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_PURCHASE_CORNS);
 				break;
 			case MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME:
 				MessageWindow.GetInstance().PurchaseGoldCorns();

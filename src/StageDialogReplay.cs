@@ -30,11 +30,11 @@ public class StageDialogReplay : MonoBehaviour {
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().CONTINUE_COST_CORNS){
 			GameEngine.GetInstance().GameDestroy();
 			MessageWindow.GetInstance().ShowWarning("Not enough coins!");
-			UIManager.GetInstance().ShowView(UIManager.VIEW_TYPE_MAIN_MENU);
+			UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
 			return;
 		}
 		// Coins are spent only after the balance check has passed.
-		MusicManager.GetInstance().PlaySE(MusicManager.SE_BUY_SOMETHING,100, MusicManager.LOOP_ONCE);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS,100, 2);
 
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().CONTINUE_COST_CORNS);
 		GameView.GetInstance().Replay();

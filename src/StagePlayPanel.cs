@@ -16,9 +16,9 @@ public class StagePlayPanel : MonoBehaviour {
 		_stageLabel.text = "LEVEL " + UserManager.GetInstance().Stage.ToString();
 		// Only the time and step modes set the goal text; in any other mode the label keeps its
 		// prefab text.
-		if(StageManager.GetInstance().GetStagePlayMode() == StageManager.STAGE_TIME_PLAY_MODE){
+		if(StageManager.GetInstance().GetStagePlayMode() == StageManager.STAGE_PLAY_MODE_TIME){
 			_stageTargetLabel.text = "Break all the glasses in " + StageManager.GetInstance().StageTimeLimit()+ " seconds.";
-		}else if(StageManager.GetInstance().GetStagePlayMode() == StageManager.STAGE_STEP_PLAY_MODE){
+		}else if(StageManager.GetInstance().GetStagePlayMode() == StageManager.STAGE_PLAY_MODE_STEP){
 			_stageTargetLabel.text = "Break all the glasses in " + StageManager.GetInstance().StageStepLimit() + " moves.";
 		}
 

@@ -24,7 +24,7 @@ public class StepDialogOK : MonoBehaviour {
 			MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???",MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
-		MusicManager.GetInstance().PlaySE(MusicManager.SE_BUY_SOMETHING,100, MusicManager.LOOP_ONCE);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS,100, 2);
 		// Coins are charged before the dialog closes and the moves are added.
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().STEPPLUS_COST_CORNS);
 
