@@ -102,6 +102,7 @@ public static class Scenes
 		Transform v = viewObject.transform;
 		Node("GameOver-Panel", v, typeof(UIPanel));
 		Node("Pause-Panel", v, typeof(UIPanel));
+		Node("NewScore-Panel", v, typeof(UIPanel));
 		view._gameoverPanel = Node("GameoverPanel", v, typeof(UIPanel)).GetComponent<UIPanel>();
 		GameObject next = Node("NextStagePanel", v, typeof(UIPanel), typeof(NextStageClick));
 		Label("Level-Label", next.transform, "");

@@ -55,6 +55,13 @@ public class GameCenterConnection : MonoBehaviour {
 	}
 	
 	public void ReportScore(string leaderboardId, long score) {
+		_leaderBoardID = leaderboardId;
+		_score = score;
+		if (Social.localUser.authenticated) {
+			Social.ReportScore(score, leaderboardId, HandleScoreReported);
+		} else {
+			Social.localUser.Authenticate(HandleAuthenticatedReportScore);
+		}
 	}
 	
 	/// <summary>
@@ -78,5 +85,6 @@ public class GameCenterConnection : MonoBehaviour {
 	}
 	
 	public void ShowLeaderboard() {
+		Social.localUser.Authenticate(HandleAuthenticatedShowLeaderboard);
 	}
 }

@@ -386,7 +386,7 @@ public class GameEngine : MonoBehaviour
 			{
 				_gamePlaying = false;
 				_gamePause = true;
-				TimeUpClose();
+				MessageWindow.GetInstance().ShowTimeUp();
 			}
 		}
 		

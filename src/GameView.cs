@@ -45,6 +45,7 @@ public class GameView : MonoBehaviour
 		// Panels are found by child name, so renaming them in the scene makes these lookups fail.
 		_gameOverPanel = transform.FindChild("GameOver-Panel").GetComponent(typeof(UIPanel)) as UIPanel;
 		_pausePanel = transform.FindChild("Pause-Panel").GetComponent(typeof(UIPanel)) as UIPanel;		
+		_newScorePanel = transform.FindChild("NewScore-Panel").GetComponent(typeof(UIPanel)) as UIPanel;
 	
 		// The three result panels are shrunk here so none is visible until it is tweened in.
 		_gameoverPanel.transform.localScale = scaleToAmt;

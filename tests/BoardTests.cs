@@ -1,0 +1,97 @@
+// Play on the board: swipes, the paid helpers, winning a stage.
+using UnityEngine;
+using Xunit;
+
+public class BoardTests
+{
+	[Fact]
+	public void SwipeThatMatchesBreaksAndTurnsCellsGold()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		int gold = Play.GoldCells();
+		(int row, int col, string direction) = Play.FindSwipe(true);
+		session.Execute("swipe " + row + " " + col + " " + direction);
+		Wait.Calm(session);
+		Assert.True(Play.GoldCells() >= gold + 3, "gold " + gold + " -> " + Play.GoldCells());
+		Assert.True(ComboManager.GetInstance().GetCombo() > 0);
+	}
+
+	[Fact]
+	public void SwipeThatMatchesNothingSwapsBack()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		int[,] before = Play.Types();
+		int gold = Play.GoldCells();
+		(int row, int col, string direction) = Play.FindSwipe(false);
+		session.Execute("swipe " + row + " " + col + " " + direction);
+		Wait.Calm(session);
+		Assert.Equal(before, Play.Types());
+		Assert.Equal(gold, Play.GoldCells());
+		Assert.Equal(0, ComboManager.GetInstance().GetCombo());
+	}
+
+	[Fact]
+	public void HelpersSpendCoinsAndRefuseWhenShort()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		UserManager user = UserManager.GetInstance();
+		int coins = user.Corns;
+
+		Play.Click(session, "HintButton");
+		Assert.Equal(coins -= user.HINT_COST_CORNS, user.Corns);
+		Assert.NotNull(GameObject.Find("GameHint"));
+
+		Play.Click(session, "RefreshButton");
+		Assert.Equal(coins -= user.REFRESH_COST_CORNS, user.Corns);
+		Assert.True(session.RunUntil(Play.Settled, 20));
+		Wait.Calm(session);
+		coins = user.Corns;
+
+		Play.Click(session, "ChuiButton");
+		Assert.True(GameEngine.GetInstance().ChuiMode);
+		session.Execute("tap 4 4");
+		Assert.False(GameEngine.GetInstance().ChuiMode);
+		Assert.True(Session.CubeAt(4, 4).GetComponent<GameCube>().IsPowerCube());
+		Assert.Equal(coins -= user.CHUI_COST_CORNS, user.Corns);
+
+		Play.Click(session, "ExplodeButton");
+		Assert.Equal(coins - user.EXPLODE_COST_CORNS, user.Corns);
+		Wait.Calm(session);
+		Assert.True(StageManager.GetInstance().BackgroundBlockGold(4, 0) && StageManager.GetInstance().BackgroundBlockGold(7, 4));
+
+		user.Corns = 10;
+		foreach (string button in new[] { "HintButton", "RefreshButton", "ChuiButton", "ExplodeButton" })
+		{
+			Play.Click(session, button);
+			Assert.Equal(10, user.Corns);
+			Assert.Contains("Not enough gold corns!!! get more???", Play.Look(session));
+			Play.Click(session, "NOButton");
+		}
+		Assert.False(GameEngine.GetInstance().ChuiMode);
+	}
+
+	[Fact]
+	public void AllGoldWinsTheStageAndPaysTheBonus()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		int coins = UserManager.GetInstance().Corns;
+		for (int x = 0; x < 8; x++)
+			for (int y = 0; y < 8; y++) StageManager.GetInstance().SetBackgroundGold(x, y);
+		Wait.Dialog(session, "StagePassDialog");
+		string look = Play.Look(session);
+		int bonus = int.Parse(look.Substring(look.IndexOf("BONUS: +") + 8).Split('"')[0]);
+		Assert.InRange(bonus, 100, 120);
+		Assert.True(session.RunUntil(() => UserManager.GetInstance().Corns == coins + bonus, 10));
+		Assert.Equal(1, UserManager.GetInstance().GetHighLevel());
+
+		Play.Click(session, "StageDialogNext");
+		Assert.True(session.RunUntil(Play.Settled, 20));
+		Assert.Equal(2, StageManager.GetInstance().CurrentStage);
+		Assert.Equal(2, UserManager.GetInstance().Stage);
+		Assert.True(StageManager.GetInstance().BackgroundBlockWall(0, 0));
+	}
+}

@@ -1,0 +1,80 @@
+// The dialogs that end or extend a stage, buying coins, and the parts reached from them.
+using UnityEngine;
+using Xunit;
+
+public class DialogTests
+{
+	[Fact]
+	public void TimeUpOffersMoreTimeThenFailsTheStage()
+	{
+		Session session = Play.NewGame();
+		UserManager user = UserManager.GetInstance();
+		GameEngine.GetInstance().timeLimit = 1;
+		Wait.Dialog(session, "TimeUpDialog");
+		Assert.False(GameEngine.GetInstance().GameTimePlaying());
+		int coins = user.Corns;
+
+		Play.Click(session, "TimeUpDialogOK");
+		Assert.Equal(coins - user.TIMEPLUS_COST_CORNS, user.Corns);
+		Assert.True(GameEngine.GetInstance().GameTimePlaying());
+		Assert.Equal(20, GameEngine.GetInstance().timeLimit);
+
+		GameEngine.GetInstance().timeLimit = 1;
+		Wait.Dialog(session, "TimeUpDialog");
+		Play.Click(session, "TimeUpDialogBack");
+		Wait.Dialog(session, "StageFailedDialog");
+		Play.Click(session, "GameOverReplayButton");
+		Assert.True(session.RunUntil(Play.Settled, 20));
+		Assert.True(GameEngine.GetInstance().GameTimePlaying());
+	}
+
+	[Fact]
+	public void BuyingCoinsIsRefusedUnlessTheStoreAnswersPaid()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		int coins = UserManager.GetInstance().Corns;
+		Play.Click(session, "AddCoinsButton");
+		Wait.Dialog(session, "PurchaseWindow");
+		Play.Click(session, "Buy2000Corns");
+		Assert.Contains("Purchase failed!", Play.Look(session));
+		Assert.Equal(coins, UserManager.GetInstance().Corns);
+
+		AndroidPurchases.AnswerForTests("RESULT_OK");
+		try
+		{
+			Play.Click(session, "NOButton");
+			Play.Click(session, "AddCoinsButton");
+			Wait.Dialog(session, "PurchaseWindow");
+			Play.Click(session, "Buy5000Corns");
+			Assert.Contains("Purchase succeed. Have fun!!", Play.Look(session));
+			Assert.Equal(coins + 5000, UserManager.GetInstance().Corns);
+		}
+		finally
+		{
+			AndroidPurchases.AnswerForTests(AndroidPurchases.REFUSED);
+		}
+	}
+
+	[Fact]
+	public void NewScoreInputStoresTheName()
+	{
+		Session session = Play.NewGame();
+		GameView.GetInstance().NewScoreInputComplete("ACE");
+		Assert.Equal("ACE", UserManager.GetInstance().GetUserName());
+		Transform panel = GameView.GetInstance().transform.FindChild("NewScore-Panel");
+		Assert.True(session.RunUntil(() => panel.localPosition.x == -768f, 5));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ReportScoreSignsInThenReports()
+	{
+		Play.Start(1);
+		GameCenterConnection.GetInstance().ReportScore("stages", 42);
+		Assert.True(Social.localUser.authenticated);
+		Assert.Equal(42, Social.Active.scores["stages"]);
+		GameCenterConnection.GetInstance().ReportScore("stages", 43);
+		Assert.Equal(43, Social.Active.scores["stages"]);
+	}
+}
