@@ -1,4 +1,5 @@
 // Play on the board: swipes, the paid helpers, winning a stage.
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -10,10 +11,11 @@ public class BoardTests
 		Session session = Play.NewGame();
 		Wait.Calm(session);
 		int gold = Play.GoldCells();
-		(int row, int col, string direction) = Play.FindSwipe(true);
+		(int row, int col, string direction, List<(int, int)> line) = Play.FindSwipe(true);
 		session.Execute("swipe " + row + " " + col + " " + direction);
 		Wait.Calm(session);
-		Assert.True(Play.GoldCells() >= gold + 3, "gold " + gold + " -> " + Play.GoldCells());
+		Assert.All(line, c => Assert.True(StageManager.GetInstance().BackgroundBlockGold(c.Item1, c.Item2)));
+		Assert.True(Play.GoldCells() > gold);
 		Assert.True(ComboManager.GetInstance().GetCombo() > 0);
 	}
 
@@ -24,7 +26,7 @@ public class BoardTests
 		Wait.Calm(session);
 		int[,] before = Play.Types();
 		int gold = Play.GoldCells();
-		(int row, int col, string direction) = Play.FindSwipe(false);
+		(int row, int col, string direction, _) = Play.FindSwipe(false);
 		session.Execute("swipe " + row + " " + col + " " + direction);
 		Wait.Calm(session);
 		Assert.Equal(before, Play.Types());

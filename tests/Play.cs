@@ -1,5 +1,6 @@
 // Test helper: a fresh run of the start program's scene, with its saved data in a new folder.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -73,9 +74,9 @@ public static class Play
 		return gold;
 	}
 
-	// A swipe (row, col, direction) whose swap makes a line of three, or, with lines false, one
-	// that makes none.
-	public static (int, int, string) FindSwipe(bool lines)
+	// A swipe (row, col, direction) whose swap makes a line of exactly three with a glass cell in
+	// it, and the cells of that line; with lines false, a swipe whose swap makes no line.
+	public static (int, int, string, List<(int, int)>) FindSwipe(bool lines)
 	{
 		int[,] t = Types();
 		for (int x = 0; x < 8; x++)
@@ -87,21 +88,33 @@ public static class Play
 					if (x + dx > 7 || y + dy > 7) continue;
 					int[,] s = (int[,])t.Clone();
 					(s[x, y], s[x + dx, y + dy]) = (s[x + dx, y + dy], s[x, y]);
-					if (s[x, y] != s[x + dx, y + dy] && (Line(s, x, y) || Line(s, x + dx, y + dy)) == lines) return (x, y, name);
+					if (s[x, y] == s[x + dx, y + dy]) continue;
+					List<(int, int)> line = Line(s, x, y);
+					List<(int, int)> other = Line(s, x + dx, y + dy);
+					if (!lines && line == null && other == null) return (x, y, name, null);
+					if (lines && (line == null) != (other == null))
+					{
+						line = line ?? other;
+						if (line.Exists(c => StageManager.GetInstance().BackgroundBlockBlank(c.Item1, c.Item2))) return (x, y, name, line);
+					}
 				}
 			}
 		}
 		throw new InvalidOperationException("no such swipe on this board");
 	}
 
-	private static bool Line(int[,] s, int x, int y)
+	// The cells of the line through (x, y) when it is exactly three long and crosses no other line.
+	private static List<(int, int)> Line(int[,] s, int x, int y)
 	{
-		int v = 1, h = 1;
-		for (int i = x - 1; i >= 0 && s[i, y] == s[x, y]; i--) v++;
-		for (int i = x + 1; i < 8 && s[i, y] == s[x, y]; i++) v++;
-		for (int j = y - 1; j >= 0 && s[x, j] == s[x, y]; j--) h++;
-		for (int j = y + 1; j < 8 && s[x, j] == s[x, y]; j++) h++;
-		return v >= 3 || h >= 3;
+		List<(int, int)> v = new List<(int, int)> { (x, y) }, h = new List<(int, int)> { (x, y) };
+		for (int i = x - 1; i >= 0 && s[i, y] == s[x, y]; i--) v.Add((i, y));
+		for (int i = x + 1; i < 8 && s[i, y] == s[x, y]; i++) v.Add((i, y));
+		for (int j = y - 1; j >= 0 && s[x, j] == s[x, y]; j--) h.Add((x, j));
+		for (int j = y + 1; j < 8 && s[x, j] == s[x, y]; j++) h.Add((x, j));
+		if (v.Count >= 3 && h.Count >= 3) return null;
+		if (v.Count == 3) return v;
+		if (h.Count == 3) return h;
+		return null;
 	}
 
 	public static string Look(Session session)
