@@ -73,6 +73,7 @@ public static class Scenes
 
 		HomeADManager homeAd = Node("HomeADManager", ui, typeof(HomeADManager)).GetComponent<HomeADManager>();
 		GameObject ad = Node("HomeAD", null, typeof(UISprite));
+		ad.GetComponent<UISprite>().spriteName = "homeAd";
 		Node("HomeADButton", ad.transform, typeof(HomeADButton));
 		Node("ADCloseButton", ad.transform, typeof(ADCloseButton));
 		homeAd.adPrefab = Prefab(ad);
@@ -266,11 +267,18 @@ public static class Scenes
 		return Prefab(overlay);
 	}
 
+	// An object with its components; one that takes clicks is drawn as a sprite named "button".
 	private static GameObject Node(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;
-		foreach (Type type in components) go.AddComponent(type);
+		bool button = false;
+		foreach (Type type in components)
+		{
+			go.AddComponent(type);
+			button |= type.GetMethod("OnClick", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null;
+		}
+		if (button && go.GetComponent<UIWidget>() == null) go.AddComponent<UISprite>().spriteName = "button";
 		return go;
 	}
 

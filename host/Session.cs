@@ -192,8 +192,8 @@ public class Session
 		return null;
 	}
 
-	// Each visible label's text and sprite's name, by object path; the board's own tiles are left
-	// to `board`.
+	// Each visible label's text and sprite's name, by object path: not scaled to nothing, not
+	// transparent, not off the 768x1136 screen; the board's own tiles are left to `board`.
 	public string Look()
 	{
 		StringBuilder text = new StringBuilder();
@@ -202,8 +202,8 @@ public class Session
 		foreach (GameObject go in Engine.SceneObjects())
 		{
 			if (!go.activeInHierarchy || OnBoard(go.transform)) continue;
-			Vector3 scale = go.transform.lossyScale;
-			if (scale.x < 0.01f || scale.y < 0.01f) continue;
+			Vector3 scale = go.transform.lossyScale, at = go.transform.position;
+			if (scale.x < 0.01f || scale.y < 0.01f || Mathf.Abs(at.x) >= 768f || Mathf.Abs(at.y) >= 1136f) continue;
 			UIWidget widget = go.GetComponent<UIWidget>();
 			if (widget == null || widget.alpha <= 0f) continue;
 			if (widget is UILabel label && label.text != "") text.AppendLine(Path(go.transform) + ": \"" + label.text + "\"");

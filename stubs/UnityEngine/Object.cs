@@ -74,15 +74,6 @@ namespace UnityEngine
 			return original is Component ? (Object)map[original] : copy;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is Component c ? c.transform : ((GameObject)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
-
 		private static GameObject CloneHierarchy(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
 			GameObject copy = new GameObject(source.name, true, source.activeSelf);
@@ -308,12 +299,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		internal bool awoken;
 		internal bool started;
@@ -339,16 +325,6 @@ namespace UnityEngine
 			object[] args = method.GetParameters().Length == 1 ? new object[] { value } : null;
 			return StartCoroutine((IEnumerator)method.Invoke(this, args));
 		}
-
-		public void StopCoroutine(string methodName)
-		{
-			coroutines.RemoveAll(c => c.name == methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			coroutines.Clear();
-		}
 	}
 
 	public class YieldInstruction
@@ -360,14 +336,10 @@ namespace UnityEngine
 		internal readonly IEnumerator routine;
 		internal object waitingOn;
 		internal bool done;
-		internal string name;
 
 		internal Coroutine(IEnumerator routine)
 		{
 			this.routine = routine;
-			name = routine.GetType().Name;
-			int close = name.IndexOf('>');
-			if (name.StartsWith("<") && close > 0) name = name.Substring(1, close - 1);
 		}
 	}
 

@@ -211,7 +211,6 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit;
 	}
 
 	// Art and sound are blank: a clip is only a name.
@@ -224,7 +223,7 @@ namespace UnityEngine
 	}
 
 	// A device: it records what plays and logs it.
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 		public float volume = 1f;

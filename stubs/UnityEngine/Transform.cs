@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine (not rebuilt here): Transform, a node of the object hierarchy with
 // its local position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		private Transform _parent;
@@ -101,11 +100,6 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform Find(string name)
-		{
-			return FindChild(name);
-		}
-
 		// Turns by angle degrees about an axis of its own.
 		public void Rotate(Vector3 axis, float angle)
 		{
@@ -116,11 +110,6 @@ namespace UnityEngine
 		public void RotateAround(Vector3 axis, float angle)
 		{
 			rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 	}
 }
