@@ -84,8 +84,8 @@ public class BoardTests
 		for (int x = 0; x < 8; x++)
 			for (int y = 0; y < 8; y++) StageManager.GetInstance().SetBackgroundGold(x, y);
 		Wait.Dialog(session, "StagePassDialog");
-		string look = Play.Look(session);
-		int bonus = int.Parse(look.Substring(look.IndexOf("BONUS: +") + 8).Split('"')[0]);
+		string text = GameObject.Find("StagePassDialog(Clone)").transform.FindChild("Bonus-Label").GetComponent<UILabel>().text;
+		int bonus = int.Parse(text.Substring("BONUS: +".Length));
 		Assert.InRange(bonus, 100, 120);
 		Assert.True(session.RunUntil(() => UserManager.GetInstance().Corns == coins + bonus, 10));
 		Assert.Equal(1, UserManager.GetInstance().GetHighLevel());
