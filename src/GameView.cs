@@ -425,6 +425,8 @@ public class GameView : MonoBehaviour
 	
 	public void BackMainMenu()
 	{
+		GameEngine.GetInstance().GameDestroy();
+		MessageWindow.GetInstance().CloseDialog();
 		// Slides the game over panel 768 units right while the main menu is shown.
 		iTween.MoveTo(_gameOverPanel.gameObject, iTween.Hash("position", new Vector3(768f, 0f, 0f), "time", 2, "islocal", true));	
 		UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);	

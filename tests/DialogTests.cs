@@ -29,6 +29,28 @@ public class DialogTests
 	}
 
 	[Fact]
+	public void BackFromTheFailedStageLeavesNoBoardBehind()
+	{
+		Session session = Play.NewGame();
+		GameEngine.GetInstance().timeLimit = 1;
+		Wait.Dialog(session, "TimeUpDialog");
+		Play.Click(session, "TimeUpDialogBack");
+		Wait.Dialog(session, "StageFailedDialog");
+		Play.Click(session, "GameOverBackButton");
+		Assert.Equal(VIEW_ID.VIEW_ID_MAIN_MENU, UIManager.GetInstance().CurrentView);
+		Assert.True(session.RunUntil(() => !MessageWindow.GetInstance().DialogOn, 5));
+		Assert.Null(Session.CubeAt(0, 0));
+
+		Play.Click(session, "NewGameButton");
+		Play.Click(session, "OKButton");
+		Assert.True(session.RunUntil(Play.Settled, 20));
+		Transform panel = GameEngine.GetInstance().GamePanel.transform;
+		int cubes = 0;
+		for (int i = 0; i < panel.childCount; i++) if (panel.GetChild(i).GetComponent<GameCube>() != null) cubes++;
+		Assert.Equal(64, cubes);
+	}
+
+	[Fact]
 	public void BuyingCoinsIsRefusedUnlessTheStoreAnswersPaid()
 	{
 		Session session = Play.NewGame();
