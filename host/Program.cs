@@ -9,7 +9,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Session session = new Session(args.Length > 0 ? int.Parse(args[0]) : 0);
+		Session session = new Session(0);
 		Console.WriteLine("[host] " + Session.Help);
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
