@@ -39,8 +39,8 @@ public class GameClock : MonoBehaviour {
 		_timeLabel.text = (totalTime - Mathf.Floor ((float)(mSecs / 1000))).ToString ();
 
         int left = (int)(totalTime - Mathf.Floor((float)(mSecs / 1000)));
-        // Minutes and seconds, e.g. 80 seconds left gives "1:20".
-        _timeLabel.text = (left/60).ToString() + ":" + (left%60).ToString();
+        // Minutes and two-digit seconds, e.g. 80 seconds left gives "1:20" and 65 gives "1:05".
+        _timeLabel.text = (left/60).ToString() + ":" + (left%60).ToString("00");
 
         // Beeps once per change of second, on even seconds from 20 down to 2. Zero stays silent.
         if (left <= 20 && left != _lastSecond)
@@ -59,7 +59,7 @@ public class GameClock : MonoBehaviour {
     {
         _fillSprite.fillAmount = 1 - (float)(mSecs / (totalTime * 1000));
         float left = totalTime - Mathf.Floor((float)(mSecs / 1000));
-        _timeLabel.text = Mathf.Floor(left / 60f).ToString() + ":" + (left % 60f).ToString();
+        _timeLabel.text = Mathf.Floor(left / 60f).ToString() + ":" + (left % 60f).ToString("00");
         _fillSprite.MarkAsChanged();
     }
 

@@ -25,6 +25,8 @@ public class StartTests
 		string board = session.Execute("board");
 		Assert.DoesNotContain("-", board.Substring(board.IndexOf('\n')));
 		Assert.Contains("Break all the glasses in given time!", Play.Look(session));
+		GameClock.GetInstance().UpdateTime(55000, 120);
+		Assert.Contains("TimeLeft/Time-Label: \"1:05\"", Play.Look(session));
 		Assert.Empty(Engine.Errors);
 	}
 
