@@ -18,6 +18,7 @@ public class GameOverReplayButton : MonoBehaviour {
 		{
 			return;
 		}
+		MessageWindow.GetInstance().CloseDialog();
 			
 		// Replay is free once the high level reaches four planets' worth of stages, and also on
 		// stage 1.
@@ -35,7 +36,9 @@ public class GameOverReplayButton : MonoBehaviour {
 		// Other replays cost CONTINUE_COST_CORNS, and nothing is charged when the balance is
 		// short.
 		if (UserManager.GetInstance().Corns < UserManager.GetInstance().CONTINUE_COST_CORNS) {
+			GameEngine.GetInstance().GameDestroy();
 			MessageWindow.GetInstance().ShowWarning("Not enough coins!");
+			UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
 			return;
 		}
 		

@@ -1,4 +1,5 @@
 // The dialogs that end or extend a stage, buying coins, and the parts reached from them.
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,46 @@ public class DialogTests
 		int cubes = 0;
 		for (int i = 0; i < panel.childCount; i++) if (panel.GetChild(i).GetComponent<GameCube>() != null) cubes++;
 		Assert.Equal(64, cubes);
+	}
+
+	[Fact]
+	public void FailedStageReplayClosesTheDialogOrGoesBackWhenShort()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		for (int x = 0; x < 8; x++)
+			for (int y = 0; y < 8; y++) StageManager.GetInstance().SetBackgroundGold(x, y);
+		Wait.Dialog(session, "StagePassDialog");
+		Play.Click(session, "StageDialogNext");
+		UserManager user = UserManager.GetInstance();
+
+		FailStage(session);
+		int coins = user.Corns;
+		Play.Click(session, "GameOverReplayButton");
+		Assert.Equal(coins - user.CONTINUE_COST_CORNS, user.Corns);
+		Assert.True(session.RunUntil(() => !MessageWindow.GetInstance().DialogOn, 5));
+		Wait.Calm(session);
+		(int row, int col, string direction, List<(int, int)> line) = Play.FindSwipe(true);
+		session.Execute("swipe " + row + " " + col + " " + direction);
+		Wait.Calm(session);
+		Assert.All(line, c => Assert.True(StageManager.GetInstance().BackgroundBlockGold(c.Item1, c.Item2)));
+
+		FailStage(session);
+		user.Corns = 100;
+		Play.Click(session, "GameOverReplayButton");
+		Assert.Equal(100, user.Corns);
+		Assert.Equal(VIEW_ID.VIEW_ID_MAIN_MENU, UIManager.GetInstance().CurrentView);
+		Assert.Contains("Not enough coins!", Play.Look(session));
+		Assert.Null(Session.CubeAt(4, 4));
+	}
+
+	private static void FailStage(Session session)
+	{
+		Assert.True(session.RunUntil(Play.Settled, 20));
+		GameEngine.GetInstance().timeLimit = 1;
+		Wait.Dialog(session, "TimeUpDialog");
+		Play.Click(session, "TimeUpDialogBack");
+		Wait.Dialog(session, "StageFailedDialog");
 	}
 
 	[Fact]
