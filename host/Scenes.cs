@@ -78,8 +78,16 @@ public static class Scenes
 		Node("ADCloseButton", ad.transform, typeof(ADCloseButton));
 		homeAd.adPrefab = Prefab(ad);
 
-		Node("AttackEffect", ui, typeof(AttackEffect));
-		Node("WaitingWindow", ui, typeof(WaitingWindow));
+		AttackEffect attack = Node("AttackEffect", ui, typeof(AttackEffect)).GetComponent<AttackEffect>();
+		attack.attackEffectFirePrefab = Bulet("AttackEffectFire");
+		attack.attackEffectWaterPrefab = Bulet("AttackEffectWater");
+		attack.attackEffectMetalPrefab = Bulet("AttackEffectMetal");
+		attack.attackEffectStonePrefab = Bulet("AttackEffectStone");
+		attack.attackEffectBlackPrefab = Bulet("AttackEffectBlack");
+		attack.attackEffectLightPrefab = Bulet("AttackEffectLight");
+		GameObject waiting = Node("WaitingWindow-Dialog", null);
+		Label("WaitingLabel", waiting.transform, "");
+		Node("WaitingWindow", ui, typeof(WaitingWindow)).GetComponent<WaitingWindow>().waitingWindowPrefab = Prefab(waiting);
 
 		BuildGameEngine();
 
@@ -258,6 +266,14 @@ public static class Scenes
 		GameObject effect = Node(name, null, typeof(UISprite), typeof(DestroyMe2S));
 		effect.GetComponent<UISprite>().spriteName = name;
 		return Prefab(effect);
+	}
+
+	// A bullet that flies across the screen: its script and the sprite that it shrinks on arrival.
+	private static GameObject Bulet(string name)
+	{
+		GameObject bulet = Node(name, null, typeof(BuletScript));
+		Node("BuletSprite", bulet.transform, typeof(UISprite)).GetComponent<UISprite>().spriteName = name;
+		return Prefab(bulet);
 	}
 
 	private static GameObject Overlay(string name, string sprite)

@@ -1,4 +1,5 @@
-// The start program's jobs: the logo, the menu, a new game, pausing.
+// The start program's jobs: the logo, the menu, a new game, pausing, the scene's effects.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -66,5 +67,29 @@ public class StartTests
 		Assert.True(GameEngine.GetInstance().IsGamePause());
 		session.Execute("resume");
 		Assert.True(GameEngine.GetInstance().IsGamePause());
+	}
+
+	[Fact]
+	public void SceneFliesBulletsAndShowsTheWaitingWindow()
+	{
+		Session session = Play.Start(1);
+		AttackEffect.GetInstance().InvokeAttackingEffect(0, 2, 1, 50);
+		AttackEffect.GetInstance().InvokeBeAttackingEffect(1, 0, 2, 30);
+		AttackEffect.GetInstance().InvokeAttackingEffect(0, 1, 4, 10);
+		Assert.Equal(2, Engine.SceneObjects().Count(go => go.GetComponent<BuletScript>() != null));
+		Assert.True(session.RunUntil(() => GameObject.Find("WaterAttackEffect(Clone)") != null, 5));
+		Assert.True(GameObject.Find("FireAttackEffect(Clone)").transform.position.x > 0);
+		Assert.True(GameObject.Find("WaterAttackEffect(Clone)").transform.position.x < 0);
+		Assert.Null(GameObject.Find("AttackEffectFire(Clone)"));
+
+		WaitingWindow window = WaitingWindow.GetInstance();
+		window.DisplayWaitingWindow("Connecting...", WaitingWindow.WAITING_REQUEST_PRODUCT, 60);
+		window.DisplayWaitingWindow("Buying...", WaitingWindow.WAITING_BUY_PRODUCT, 1);
+		session.Frame();
+		Assert.Contains("WaitingWindow-Dialog(Clone)/WaitingLabel: \"Buying...\"", Play.Look(session));
+		Assert.DoesNotContain("Connecting...", Play.Look(session));
+		Assert.True(session.RunUntil(() => !window.IsWaitingBuy(), 5));
+		Assert.Null(GameObject.Find("WaitingWindow-Dialog(Clone)"));
+		Assert.Empty(Engine.Errors);
 	}
 }
