@@ -1,4 +1,4 @@
-// Play on the board: swipes, the paid helpers, winning a stage.
+// Play on the board: swipes, the paid helpers, winning a stage, the game's smaller parts.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -95,5 +95,33 @@ public class BoardTests
 		Assert.Equal(2, StageManager.GetInstance().CurrentStage);
 		Assert.Equal(2, UserManager.GetInstance().Stage);
 		Assert.True(StageManager.GetInstance().BackgroundBlockWall(0, 0));
+	}
+
+	[Fact]
+	public void ComboPopupsHeroCardsAndLevelsFollowTheirRules()
+	{
+		Session session = Play.NewGame();
+		GameView.GetInstance().AddScoreByCombo(150);
+		GameView.GetInstance().AddScoreByCombo(0);
+		GameObject card = new GameObject("Card");
+		GameObject sprite = new GameObject("CharacterSprite");
+		sprite.transform.parent = card.transform;
+		sprite.AddComponent<UISprite>().spriteName = "HeroStone";
+		sprite.AddComponent<CharacterMask>();
+		GameObject type = new GameObject("Type-Label");
+		type.transform.parent = card.transform;
+		UILabel label = type.AddComponent<UILabel>();
+		type.AddComponent<CharacterTypeLabel>();
+		session.Frame();
+
+		string look = Play.Look(session);
+		Assert.Contains("GameView/FloatingText(Clone)/textLabel: \"+150\"", look);
+		Assert.Contains("GameView/FloatingText(Clone)/textLabel: \"Great!\"", look);
+		Assert.Equal(2, look.Split("FloatingText(Clone)").Length - 1);
+		Assert.Equal(new Color(1f, 1f, 0.3f, 1f), sprite.GetComponent<UISprite>().color);
+		Assert.Equal("Stone", label.text);
+		Assert.Equal(0f, label.alpha);
+		Assert.Equal(2, ExpManager.ExpToLevel(299));
+		Assert.Equal(3, ExpManager.ExpToLevel(300));
 	}
 }

@@ -82,6 +82,16 @@ public class DialogTests
 		Assert.Null(Session.CubeAt(4, 4));
 	}
 
+	[Fact]
+	public void FailedStageShowsAnAdUnlessAdsAreRemoved()
+	{
+		Session session = Play.NewGame();
+		Assert.Contains("[ads] Chartboost shows the interstitial at default", Play.Logged(() => FailStage(session)));
+		Play.Click(session, "GameOverReplayButton");
+		PlayerPrefs.SetInt("AdDisabled", 1);
+		Assert.DoesNotContain("[ads]", Play.Logged(() => FailStage(session)));
+	}
+
 	private static void FailStage(Session session)
 	{
 		Assert.True(session.RunUntil(Play.Settled, 20));

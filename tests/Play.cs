@@ -121,6 +121,17 @@ public static class Play
 	{
 		return session.Execute("look");
 	}
+
+	// What is logged while the action runs: the ad stand-ins and the store link only log.
+	public static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
 }
 
 public static class Wait

@@ -92,4 +92,24 @@ public class StartTests
 		Assert.Null(GameObject.Find("WaitingWindow-Dialog(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void HomeAdShowsOnTheMenuUntilItsCount()
+	{
+		Session session = Play.Start(1);
+		Assert.Contains("HomeAD(Clone) [homeAd]", Play.Look(session));
+		string log = Play.Logged(() => Play.Click(session, "HomeADButton"));
+		Assert.Contains("OpenURL http://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=741834984&mt=8", log);
+		Assert.DoesNotContain("HomeAD(Clone)", Play.Look(session));
+
+		for (int shown = 2; shown <= 3; shown++)
+		{
+			UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
+			Assert.Contains("HomeAD(Clone)", Play.Look(session));
+			Play.Click(session, "ADCloseButton");
+			Assert.DoesNotContain("HomeAD(Clone)", Play.Look(session));
+		}
+		UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
+		Assert.DoesNotContain("HomeAD(Clone)", Play.Look(session));
+	}
 }
