@@ -76,6 +76,50 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void LineOfFourMakesABombThatGildsItsSquare()
+	{
+		Session session = Play.NewGame();
+		Wait.Calm(session);
+		GameEngine engine = GameEngine.GetInstance();
+		StageManager stage = StageManager.GetInstance();
+		// Plain jewels only: lines of four while the board filled may have left power jewels.
+		for (int x = 0; x < 8; x++)
+			for (int y = 0; y < 8; y++)
+			{
+				GameCube c = Session.CubeAt(x, y).GetComponent<GameCube>();
+				c.PowerBomb = c.PowerDestroyRow = c.PowerDestroyColum = c.PowerDestroyCross = c.PowerDestroyThisType = false;
+			}
+		// Stage 1 deals five kinds, so jewels 6 and 7 line up only as arranged: row 3 reads 6 6 7 6,
+		// column 2 reads 6 7 6 7 6 from the bottom, and 7s stand either side of the 6 in row 2.
+		foreach ((int x, int y, int type) in new[] { (3, 0, 6), (3, 1, 6), (4, 2, 6), (3, 2, 7), (3, 3, 6), (2, 2, 6), (1, 2, 7), (0, 2, 6), (2, 1, 7), (2, 3, 7) })
+		{
+			GameObject cube = Session.CubeAt(x, y);
+			cube.GetComponent<GameCube>().SetCubeType(type);
+			engine.CubeAtPosition(x, y, type, cube);
+		}
+		// Cells of the bomb's square that no line crosses, where only 7s will stand: glass again,
+		// whatever the fill left there.
+		(int, int)[] aside = { (2, 1), (2, 3), (4, 2) };
+		foreach ((int x, int y) in aside) stage.SetBackgroundBlank(x, y);
+
+		// The 6 swiped down into row 3 stays there as a bomb (not a row, column or cross jewel) and
+		// goes off later; the rest of the line breaks.
+		session.Execute("swipe 4 2 down");
+		Wait.Calm(session);
+		GameCube bomb = Session.CubeAt(3, 2).GetComponent<GameCube>();
+		Assert.True(bomb.PowerBomb);
+		Assert.False(bomb.IsPowerCube());
+		Assert.All(new[] { 0, 1, 3 }, y => Assert.True(stage.BackgroundBlockGold(3, y) && engine.GetCubeType(3, y) != 6));
+		Assert.All(aside, c => Assert.True(stage.BackgroundBlockBlank(c.Item1, c.Item2)));
+
+		// The 6 swiped up from the bottom lines up three in column 2 with the bomb: its square turns gold.
+		session.Execute("swipe 0 2 up");
+		Wait.Calm(session);
+		for (int x = 2; x <= 4; x++)
+			for (int y = 1; y <= 3; y++) Assert.True(stage.BackgroundBlockGold(x, y), "cell " + x + " " + y + " is not gold");
+	}
+
+	[Fact]
 	public void AllGoldWinsTheStageAndPaysTheBonus()
 	{
 		Session session = Play.NewGame();
