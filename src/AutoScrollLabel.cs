@@ -31,6 +31,7 @@ public class AutoScrollLabel : MonoBehaviour {
 			// Stops at y = 2624, snapping to that value if the last step overshot.
 			if(transform.parent.localPosition.y > scrollYLevel){
 				transform.parent.localPosition = new Vector3(transform.parent.localPosition.x, scrollYLevel, transform.parent.localPosition.z);
+				_panel.clipRange = new Vector4(_panel.clipRange.x, _origClipY - (scrollYLevel - _panelOrigPosition.y),_panel.clipRange.z, _panel.clipRange.w);
 				scrolling = false;
 			}else{
 				transform.parent.localPosition = new Vector3(transform.parent.localPosition.x, transform.parent.localPosition.y + scrollSpeed * Time.deltaTime, transform.parent.localPosition.z);

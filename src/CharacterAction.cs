@@ -165,13 +165,13 @@ public class CharacterAction : MonoBehaviour
                     this._focusDot2.transform.localPosition = new Vector3(0f, 99f, -1f);
                     this._focusDot2.transform.localScale = new Vector3(1f, 1f, 1f);
                     characterFocusDot = (this._focusDot2.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(2);
+                    characterFocusDot.SetDirection(3);
                     this._focusDot3 = (UnityEngine.Object.Instantiate(this.focusDot) as GameObject);
                     this._focusDot3.transform.parent = base.transform;
                     this._focusDot3.transform.localPosition = new Vector3(139f, 99f, -1f);
                     this._focusDot3.transform.localScale = new Vector3(1f, 1f, 1f);
                     characterFocusDot = (this._focusDot3.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(3);
+                    characterFocusDot.SetDirection(2);
                     this._focusDot4 = (UnityEngine.Object.Instantiate(this.focusDot) as GameObject);
                     this._focusDot4.transform.parent = base.transform;
                     this._focusDot4.transform.localPosition = new Vector3(139f, 0f, -1f);

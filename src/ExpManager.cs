@@ -58,8 +58,7 @@ public class ExpManager {
 		if (level > 100)
 			return 1;
 			
-		// Fraction into the current level, measured against the full cumulative threshold rather
-		// than the level's own span.
-		return ((exp * 1.0f - (level - 1) * 100 * (level - 1 + 1) / 2) / (level * 100 * (level + 1) / 2));
+		// Fraction into the current level, measured against the level's own span of level * 100.
+		return ((exp * 1.0f - (level - 1) * 100 * (level - 1 + 1) / 2) / (level * 100));
 	}
 }

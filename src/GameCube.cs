@@ -741,9 +741,10 @@ public class GameCube : MonoBehaviour {
 	public void DestroyMe(int delayFrames) {
 		StopSniff();
 		// A second destroy request while one is pending only extends the delay to the larger
-		// value; it never restarts the counter or records a new position.
+		// value, and only before the effect has fired; it never restarts the counter or records a
+		// new position.
 		if(_pendingDestroy) {
-			if(delayFrames > _delayFrames) {
+			if(delayFrames > _delayFrames && _pendingDestroyFrameCount < PENDING_DESTROY_FRAME_COUNT + _delayFrames) {
 				_delayFrames = delayFrames;
 			}
 			return;

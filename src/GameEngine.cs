@@ -457,6 +457,7 @@ public class GameEngine : MonoBehaviour
 			return;
 		}
 		_pendingGameStepOver = false;
+		_pendingGameLose = false;
 		Debug.Log ("==============================ShowStepUp");
 		MessageWindow.GetInstance().ShowStepUp();
 	}
@@ -464,7 +465,7 @@ public class GameEngine : MonoBehaviour
 	// The back key pauses the game, returns to the main view or quits.
 	void OnGUI()
 	{
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			switch (UIManager.GetInstance().CurrentView)
 			{
@@ -1078,8 +1079,12 @@ public class GameEngine : MonoBehaviour
 		_switchingPass = true;
 		_switchingCount = 0;
 		
-		if (_cubeData[_switchingCube1X, _switchingCube1Y] == null) return;
-		if (_cubeData[_switchingCube2X, _switchingCube2Y] == null) return;
+		// With a cell emptied there is nothing to switch back, and the switch is over.
+		if (_cubeData[_switchingCube1X, _switchingCube1Y] == null || _cubeData[_switchingCube2X, _switchingCube2Y] == null)
+		{
+			_switching = false;
+			return;
+		}
 		
 		GameCube gameCube = _cubeData[_switchingCube1X, _switchingCube1Y].GetComponent(typeof(GameCube)) as GameCube;  // GetComponent is a function from U3D. U3D is a component oriented development enviroment.
 		gameCube.SetGameCoordinate(_switchingCube2X, _switchingCube2Y);
@@ -1249,7 +1254,7 @@ public class GameEngine : MonoBehaviour
         {
 		GameObject redundantCube=null;
 		bool[] record = new bool[row];
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < row; i++)
 		{
 			record[i] = false;
 		}
@@ -1271,7 +1276,7 @@ public class GameEngine : MonoBehaviour
 		if (redundantCube != null)
 		{
 			int canUse;
-			for (canUse = 0; canUse < 7; canUse++)
+			for (canUse = 0; canUse < row; canUse++)
 			{
 				if (record[canUse] == false)
 				{
@@ -1390,7 +1395,7 @@ public class GameEngine : MonoBehaviour
 			int drctn = 0;
 			for (int i = xCo-1; i >= 0; i--)
 			{
-				if (_data[i,yCo] == GAME_CUBE_NONE && !StageManager.GetInstance().BackgroundBlockWall(i, yCo) && !StageManager.GetInstance().BackgroundBlockChain(xCo-1, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(xCo-1, yCo)) 
+				if (_data[i,yCo] == GAME_CUBE_NONE && !StageManager.GetInstance().BackgroundBlockWall(i, yCo) && !StageManager.GetInstance().BackgroundBlockChain(i, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(i, yCo)) 
 				{
 					drctn++;
 				}else {

@@ -213,6 +213,12 @@ public class MusicManager : MonoBehaviour {
 			case SE_CLIP_MAGIC_YELLOW:
 				SoundTool.PlaySoundSE3(seMagicYellow, volume, 1.0f, false);
 				break;
+			case SE_CLIP_MAGIC_CLOCK:
+				SoundTool.PlaySoundSE3(seMagicClock, volume, 1.0f, false);
+				break;
+			case SE_CLIP_MGIC_ORIG:
+				SoundTool.PlaySoundSE3(seMagicOrig, volume, 1.0f, false);
+				break;
 			case SE_CLIP_COMBO_2:
 				SoundTool.PlaySoundSE3(seCombo2, volume, 1.0f, false);
 				break;

@@ -299,9 +299,9 @@ public class StageManager
     {
         if (UserManager.GetInstance ().Stage <= StagePanel.STAGE_NUM_PER_PLANET ) {
             return 120;
-        } else if (UserManager.GetInstance ().Stage <= StagePanel.STAGE_NUM_PER_PLANET ) {
+        } else if (UserManager.GetInstance ().Stage <= StagePanel.STAGE_NUM_PER_PLANET * 2 ) {
             return 150;
-        } else if (UserManager.GetInstance ().Stage <= StagePanel.STAGE_NUM_PER_PLANET ) {
+        } else if (UserManager.GetInstance ().Stage <= StagePanel.STAGE_NUM_PER_PLANET * 3 ) {
             return 180;
         } else { 
             return 210;

@@ -91,7 +91,8 @@ public class UserManager {
 		byte[] data = new byte[RECORD_LEN];
 		
 		// NAME
-		BufferTool.CopyMemory(data, 0, System.Text.Encoding.Default.GetBytes(_name), 0, _name.Length);
+		byte[] name = System.Text.Encoding.Default.GetBytes(_name);
+		BufferTool.CopyMemory(data, 0, name, 0, System.Math.Min(name.Length, NAME_LEN));
 		
 		// HIGH LEVEL
 		BufferTool.CopyMemory(data, NAME_LEN, System.BitConverter.GetBytes(_highLevel), 0, sizeof(int));

@@ -58,13 +58,13 @@ public class WaitingWindow : MonoBehaviour
 
     public void HideWaitingWindow()
     {
-        // This hides the window but leaves the awaited event set, so the Is-Waiting checks still
-        // report true until a timeout or a new display.
+        // Hiding also clears the awaited event, as the timeout does.
         if (_window)
         {
             UnityEngine.Object.Destroy(_window);
             _window = null;
         }
+        _waitEvent = -1;
     }
 
     public bool IsWaitingRequestProductInfo()

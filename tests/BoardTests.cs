@@ -17,6 +17,15 @@ public class BoardTests
 		Assert.All(line, c => Assert.True(StageManager.GetInstance().BackgroundBlockGold(c.Item1, c.Item2)));
 		Assert.True(Play.GoldCells() > gold);
 		Assert.True(ComboManager.GetInstance().GetCombo() > 0);
+
+		// A later request with a longer delay, after the jewel's effect has fired, fires nothing again.
+		GameCube cube = Session.CubeAt(7, 7).GetComponent<GameCube>();
+		cube.DestroyMe(0);
+		session.Frame();
+		session.Frame();
+		cube.DestroyMe(5);
+		Wait.Calm(session);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -167,5 +176,27 @@ public class BoardTests
 		Assert.Equal(0f, label.alpha);
 		Assert.Equal(2, ExpManager.ExpToLevel(299));
 		Assert.Equal(3, ExpManager.ExpToLevel(300));
+		Assert.Equal(0.995f, ExpManager.ExpToPercent(299), 3);
+
+		// The enlarged pose's four dots start at the box's corners and circle it the same way.
+		GameObject hero = new GameObject("Hero");
+		foreach (string part in new[] { "CharacterSprite", "AttackTarget", "KO" })
+		{
+			GameObject child = new GameObject(part);
+			child.transform.parent = hero.transform;
+			child.AddComponent<UISprite>();
+		}
+		CharacterAction action = hero.AddComponent<CharacterAction>();
+		action.focusDot = new GameObject("FocusDot");
+		action.focusDot.AddComponent<CharacterFocusDot>();
+		session.Frame();
+		action.TriggerAction(CharacterAction.ACTION_TYPE_SCALE_BIG);
+		for (int i = 0; i < 10; i++) session.Frame();
+		Vector3[] dots = new Vector3[4];
+		for (int i = 0; i < 4; i++) dots[i] = hero.transform.GetChild(3 + i).localPosition;
+		Assert.True(dots[0].x == 0f && dots[0].y > 0f && dots[0].y < 99f);
+		Assert.True(dots[1].y == 99f && dots[1].x > 0f && dots[1].x < 139f);
+		Assert.True(dots[2].x == 139f && dots[2].y > 0f && dots[2].y < 99f);
+		Assert.True(dots[3].y == 0f && dots[3].x > 0f && dots[3].x < 139f);
 	}
 }

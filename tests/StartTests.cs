@@ -28,6 +28,10 @@ public class StartTests
 		Assert.Contains("Break all the glasses in given time!", Play.Look(session));
 		GameClock.GetInstance().UpdateTime(55000, 120);
 		Assert.Contains("TimeLeft/Time-Label: \"1:05\"", Play.Look(session));
+		UserManager.GetInstance().Stage = StagePanel.STAGE_NUM_PER_PLANET + 1;
+		Assert.Equal(150, StageManager.GetInstance().StageTimeLimit());
+		UserManager.GetInstance().Stage = StagePanel.STAGE_NUM_PER_PLANET * 2 + 1;
+		Assert.Equal(180, StageManager.GetInstance().StageTimeLimit());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -53,6 +57,13 @@ public class StartTests
 		Assert.True(GameEngine.GetInstance().IsGamePause());
 
 		Play.Click(session, "PauseBackButton1");
+		// Held for two frames on another view, the key goes back to the menu once.
+		UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_ABOUT);
+		Input.SetKey(KeyCode.Escape, true);
+		session.Frame();
+		session.Frame();
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.Equal(VIEW_ID.VIEW_ID_MAIN_MENU, UIManager.GetInstance().CurrentView);
 		Assert.False(Application.isQuitting);
 		session.Execute("back");
 		Assert.True(Application.isQuitting);
@@ -90,6 +101,9 @@ public class StartTests
 		Assert.DoesNotContain("Connecting...", Play.Look(session));
 		Assert.True(session.RunUntil(() => !window.IsWaitingBuy(), 5));
 		Assert.Null(GameObject.Find("WaitingWindow-Dialog(Clone)"));
+		window.DisplayWaitingWindow("Buying...", WaitingWindow.WAITING_BUY_PRODUCT, 60);
+		window.HideWaitingWindow();
+		Assert.False(window.IsWaitingBuy());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -69,6 +69,7 @@ namespace UnityEngine
 	{
 		private static readonly List<Touch> touches = new List<Touch>();
 		private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		private static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
 
 		public static int touchCount
 		{
@@ -80,9 +81,10 @@ namespace UnityEngine
 			return touches[index];
 		}
 
-		public static bool GetKey(KeyCode key)
+		// True only in the frame in which the key went down, however long it is held.
+		public static bool GetKeyDown(KeyCode key)
 		{
-			return keys.Contains(key);
+			return keys.Contains(key) && downFrame[key] == Engine.frameCount;
 		}
 
 		public static void SetTouches(params Touch[] now)
@@ -93,8 +95,8 @@ namespace UnityEngine
 
 		public static void SetKey(KeyCode key, bool down)
 		{
-			if (down) keys.Add(key);
-			else keys.Remove(key);
+			if (down && keys.Add(key)) downFrame[key] = Engine.frameCount + 1;
+			else if (!down) keys.Remove(key);
 		}
 
 		internal static void Clear()
