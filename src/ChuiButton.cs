@@ -41,7 +41,7 @@ public class ChuiButton : MonoBehaviour
             // Corns are only checked here, not spent; spending must happen where the mode is used.
             if (UserManager.GetInstance().Corns < UserManager.GetInstance().CHUI_COST_CORNS)
             {
-                MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", 5);
+                MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
                 return;
             }
             MusicManager.GetInstance().PlaySE(19, 100, 2);

@@ -15,7 +15,7 @@ public class ExplodeButton : MonoBehaviour
         // Corns are checked but not spent here.
         if (UserManager.GetInstance().Corns < UserManager.GetInstance().EXPLODE_COST_CORNS)
         {
-            MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", 5);
+            MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
             return;
         }
         GameEngine.GetInstance().ExplodeAllPowerJewels();

@@ -19,7 +19,7 @@ public class PauseBackButton1 : MonoBehaviour {
 		if( UserManager.GetInstance().Stage > 1)
 		{
 		GameView.GetInstance().GameResume();
-		MessageWindow.GetInstance().ShowMessage(string.Empty, "Are you sure exit game?", 7);
+		MessageWindow.GetInstance().ShowMessage(string.Empty, "Are you sure exit game?", MessageWindow.MESSAGE_WINDOW_EXIT_GAME_CONFIRM);
 		}
 		else
 		{

@@ -25,7 +25,7 @@ public class RefreshButton : MonoBehaviour {
 		// a message is shown and the board is left alone.
 		if(UserManager.GetInstance().Corns < UserManager.GetInstance().REFRESH_COST_CORNS)
 		{
-			MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", 5);
+			MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
 			return;
 		}
 		

@@ -17,7 +17,7 @@ public class TimeUpDialogOK : MonoBehaviour
         if (UserManager.GetInstance().Corns < UserManager.GetInstance().TIMEPLUS_COST_CORNS)
         {
             MessageWindow.GetInstance().BackupDialog();
-            MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", 5);
+            MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
             return;
         }
         MusicManager.GetInstance().PlaySE(19, 100, 2);
