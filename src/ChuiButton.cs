@@ -44,7 +44,7 @@ public class ChuiButton : MonoBehaviour
                 MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
                 return;
             }
-            MusicManager.GetInstance().PlaySE(19, 100, 2);
+            MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
             GameEngine.GetInstance().ChuiMode = true;
         }
     }

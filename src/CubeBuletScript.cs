@@ -18,8 +18,6 @@ public class CubeBuletScript : MonoBehaviour {
 	void Start () {
 		_frames 	= 0;
 		_targetY	= 440;
-		
-		_targetY	= 440;
 		_targetX	= -275;
 		
 		// Each coin rises 2 units a frame for a random 10 to 19 frames, so coins launched together
@@ -56,7 +54,7 @@ public class CubeBuletScript : MonoBehaviour {
 
 			UserManager.GetInstance().AddCorns(scoreBulet.GetScore());
 			
-			MusicManager.GetInstance().PlaySE(18, FLY_FRAMES, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CORNS, 100, 2);
 
 			Destroy(gameObject);
             return;

@@ -49,7 +49,7 @@ public class GameClock : MonoBehaviour {
             if (left % 2 == 0 && left != 0)
             {
 
-                MusicManager.GetInstance().PlaySE(17, 100, 2);
+                MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_WARNING, 100, 2);
             }
         }
 	}

@@ -185,7 +185,7 @@ public class GameCube : MonoBehaviour {
 					_falling = false;
 					if(!_fallingClear) {
 						GameEngine.GetInstance().CubeAtPosition(_xCo, _yCo, _type, gameObject);
-						MusicManager.GetInstance().PlaySE(20, 100, 1);
+						MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_GEM_LAND, 100, 1);
 					} else {
 						_fallingClear = false;
 					}
@@ -372,7 +372,7 @@ public class GameCube : MonoBehaviour {
 			if(press) {
 				GameEngine.GetInstance().ChuiMode = false;
 				ChangeToPowerCube(POWER_DESTROY_CROSS);
-				MusicManager.GetInstance().PlaySE(19, 100, 2);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 				UserManager.GetInstance().UseCorns(UserManager.GetInstance().CHUI_COST_CORNS);
 			}
 			
@@ -448,13 +448,13 @@ public class GameCube : MonoBehaviour {
 			StageManager.GetInstance().SetBackgroundBlank(_xCo, _yCo);
 			GameEngine.GetInstance().NotifyCubeNChainedByChui(_xCo, _yCo, _type, gameObject);
 
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 		} else if(StageManager.GetInstance().BackgroundBlockDChain(_xCo, _yCo)) {
 			Debug.Log("DestroyByChui   d chain");
 			EnableChain1();
 			StageManager.GetInstance().SetBackgroundChain1(_xCo, _yCo);
 			
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 		} else {
 	        GameObject go = null;
 	        switch(_type) {
@@ -490,7 +490,7 @@ public class GameCube : MonoBehaviour {
 	        SetCubeType(0);
 	        
 			// 鎚子破壞積木
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BREAK_GLASS, 100, 2);
 			GameEngine.GetInstance().NotifyCubeDestroyed(_xCo, _yCo, gameObject, _xCo, _yCo);
 			Destroy(this.gameObject);
 		}
@@ -524,13 +524,13 @@ public class GameCube : MonoBehaviour {
 			DisableChain();
 			StageManager.GetInstance().SetBackgroundBlank(_xCo, _yCo);
 			GameEngine.GetInstance().NotifyCubeNChained(_xCo, _yCo, _type, gameObject);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			return true;
 		} else if(StageManager.GetInstance().BackgroundBlockDChain(_xCo, _yCo)) {
 			Debug.Log("InvokeDestroyEffect   d chain");
 			EnableChain1();
 			StageManager.GetInstance().SetBackgroundChain1(_xCo, _yCo);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			return true;
 		} else {
 	        switch(_type) {

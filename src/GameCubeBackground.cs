@@ -42,7 +42,7 @@ public class GameCubeBackground : MonoBehaviour {
 	
 	void DestroyByChui() {
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().CHUI_COST_CORNS);
-		MusicManager.GetInstance().PlaySE(21, 100, 2);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BREAK_GLASS, 100, 2);
 		GameEngine.GetInstance().NotifyCubeDestroyed(_xCo, _yCo, gameObject, _xCo, _yCo);
 	}
 }

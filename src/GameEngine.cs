@@ -289,7 +289,7 @@ public class GameEngine : MonoBehaviour
 					GameClock.GetInstance().UpdateTimeEx(timeLimit * 1000 - _timeBonusValue * 1000, timeLimit);
 					if (_timeBonusValue % _timeBonusStep == 0)
 					{
-						MusicManager.GetInstance().PlaySE(18, 100, 2);
+						MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CORNS, 100, 2);
 						UserManager.GetInstance().AddCorns(1);
 					}
 					_timeBonusValue--;
@@ -690,19 +690,19 @@ public class GameEngine : MonoBehaviour
 		switch (magicFactor)
 		{
 			case 2:
-			 	MusicManager.GetInstance().PlaySE(8, 100, 3);
+			 	MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_2, 100, 3);
 				break;
 			case 3:
-				MusicManager.GetInstance().PlaySE(9, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_3, 100, 3);
 				break;
 			case 4:
-				MusicManager.GetInstance().PlaySE(10, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_4, 100, 3);
 				break;
 			case 5:
-				MusicManager.GetInstance().PlaySE(11, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_5, 100, 3);
 				break;
 			case 6:
-				MusicManager.GetInstance().PlaySE(12, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_6, 100, 3);
 				break;
 			case 7:
 			case 8:
@@ -718,7 +718,7 @@ public class GameEngine : MonoBehaviour
 			case 18:
 			case 19:
 			case 20:
-				MusicManager.GetInstance().PlaySE(13, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_7, 100, 3);
 				break;
 			default:
 				break;
@@ -738,7 +738,7 @@ public class GameEngine : MonoBehaviour
 			}
 		} 
 		if (exploded) {
-			MusicManager.GetInstance().PlaySE(14, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MGIC_ORIG, 100, 3);
 			UserManager.GetInstance().UseCorns(UserManager.GetInstance().EXPLODE_COST_CORNS);
 		}
 	}
@@ -811,7 +811,7 @@ public class GameEngine : MonoBehaviour
 		{
 			bool invoke = false;
 			int framesDelay = 0;
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BREAK_GLASS, 100, 2);
 			ShakeByCube();
 			if (_switching) 
 			{
@@ -876,7 +876,7 @@ public class GameEngine : MonoBehaviour
 		if (vPower >= 3)
 		{
 			bool invoke = false;
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_BREAK_GLASS, 100, 2);
 			ShakeByCube();
 			if (_switching)
 			{
@@ -944,7 +944,7 @@ public class GameEngine : MonoBehaviour
 		{
 		case 1:
 			{
-				MusicManager.GetInstance().PlaySE(5, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_FIRE, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicSquarePrefab) as GameObject;
 				hint.transform.parent = _gamePanel.transform;
 				hint.transform.localScale = new Vector3(1, 1, 1);
@@ -958,7 +958,7 @@ public class GameEngine : MonoBehaviour
 			}
 		case 5:
 			{
-				MusicManager.GetInstance().PlaySE(6, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_YELLOW, 100, 3);
 				int type1 = UnityEngine.Random.Range(1, _cubeTypeCount+1);
 				
 				GameCube tmpGameCube;
@@ -982,7 +982,7 @@ public class GameEngine : MonoBehaviour
 			}
 		case 3:
 			{
-				MusicManager.GetInstance().PlaySE(4, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
 				hint.transform.parent = _gamePanel.transform;
 				hint.transform.localScale = new Vector3(1, 1, 1);
@@ -996,7 +996,7 @@ public class GameEngine : MonoBehaviour
 			}
 		case 2:
 			{
-				MusicManager.GetInstance().PlaySE(4, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
 				hint.transform.parent = _gamePanel.transform;
 				hint.transform.localScale = new Vector3(1, 1, 1);
@@ -1009,7 +1009,7 @@ public class GameEngine : MonoBehaviour
 			}
 		case 4:
 			{
-				MusicManager.GetInstance().PlaySE(4, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
 				hint.transform.parent = _gamePanel.transform;
 				hint.transform.localScale = new Vector3(1, 1, 1);
@@ -1058,7 +1058,7 @@ public class GameEngine : MonoBehaviour
 			second = timeLeft;
 		}
 		_gameStartTime = _gameStartTime.AddSeconds(second);
-		MusicManager.GetInstance().PlaySE(7, 100, 3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_CLOCK, 100, 3);
 	}
 
 	//

@@ -254,7 +254,7 @@ public class GameView : MonoBehaviour
 	
 	public void NextStage()
 	{	
-		MusicManager.GetInstance().PlaySE( 15, 100, 2);		
+		MusicManager.GetInstance().PlaySE( MusicManager.SE_CLIP_STAGE_COMPLETE, 100, 2);		
 	}	
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class HintButton : MonoBehaviour {
 			return;
 		}
 		
-		MusicManager.GetInstance().PlaySE(14, 100, 3);	
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MGIC_ORIG, 100, 3);	
 		GameEngine.GetInstance().Hint();		
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().HINT_COST_CORNS);
 	}

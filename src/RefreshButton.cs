@@ -29,7 +29,7 @@ public class RefreshButton : MonoBehaviour {
 			return;
 		}
 		
-		MusicManager.GetInstance().PlaySE(4, 100, 3);	
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);	
 
 		GameEngine.GetInstance().GameReinit();
 		UserManager.GetInstance().UseCorns(UserManager.GetInstance().REFRESH_COST_CORNS);	

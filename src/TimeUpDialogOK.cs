@@ -20,7 +20,7 @@ public class TimeUpDialogOK : MonoBehaviour
             MessageWindow.GetInstance().ShowMessage(string.Empty, "Not enough gold corns!!! get more???", MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME);
             return;
         }
-        MusicManager.GetInstance().PlaySE(19, 100, 2);
+        MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
         // Corns are spent before the dialog closes and 20 seconds are added, so a second tap finds
         // the dialog already gone.
         UserManager.GetInstance().UseCorns(UserManager.GetInstance().TIMEPLUS_COST_CORNS);
