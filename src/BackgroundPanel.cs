@@ -21,8 +21,8 @@ public class BackgroundPanel : MonoBehaviour
         _instance = this;
         this._sprite = (this.GetComponent(typeof(UISlicedSprite)) as UISlicedSprite);
         this.ShowMainBg();
-        // ShowMainBg already sets status to 1, so this repeats it.
-        this.status = 1;
+        // ShowMainBg already sets status to STATUS_MAIN, so this repeats it.
+        this.status = STATUS_MAIN;
     }
 
     private void Update()
@@ -32,33 +32,33 @@ public class BackgroundPanel : MonoBehaviour
             return;
         }
         // Main screen fades in by 0.004 per frame up to 0.9; from 0.3 that takes about 150 frames.
-        if (this.status == 1)
+        if (this.status == STATUS_MAIN)
         {
-            float num = this._sprite.alpha + this.gameBgAlphaStep;
-            if (num > this.mainBgAlpha)
+            float alpha = this._sprite.alpha + this.gameBgAlphaStep;
+            if (alpha > this.mainBgAlpha)
             {
-                num = this.mainBgAlpha;
+                alpha = this.mainBgAlpha;
             }
-            this._sprite.color = new Color(1f, 1f, 1f, num);
+            this._sprite.color = new Color(1f, 1f, 1f, alpha);
         }
-        else if (this.status == 3)
+        else if (this.status == STATUS_MAP)
         {
-            float num2 = this._sprite.alpha - this.gameBgAlphaStep;
-            if (num2 < this.mapBgAlpha)
+            float alpha = this._sprite.alpha - this.gameBgAlphaStep;
+            if (alpha < this.mapBgAlpha)
             {
-                num2 = this.mapBgAlpha;
+                alpha = this.mapBgAlpha;
             }
-            this._sprite.color = new Color(1f, 1f, 1f, num2);
+            this._sprite.color = new Color(1f, 1f, 1f, alpha);
         }
         else
         {
             // Game screen fades down to 0.3 from whatever alpha the sprite has.
-            float num3 = this._sprite.alpha - this.gameBgAlphaStep;
-            if (num3 < this.gameBgAlpha)
+            float alpha = this._sprite.alpha - this.gameBgAlphaStep;
+            if (alpha < this.gameBgAlpha)
             {
-                num3 = this.gameBgAlpha;
+                alpha = this.gameBgAlpha;
             }
-            this._sprite.color = new Color(1f, 1f, 1f, num3);
+            this._sprite.color = new Color(1f, 1f, 1f, alpha);
         }
     }
 
@@ -70,7 +70,7 @@ public class BackgroundPanel : MonoBehaviour
     public void ShowMapBg()
     {
         Debug.Log("ShowMapBg  enter");
-        this.status = 3;
+        this.status = STATUS_MAP;
         // Black at full alpha is the start point of the map fade-out; only alpha changes after
         // this, so the tint stays black.
         this._sprite.color = new Color(0f, 0f, 0f, 1f);
@@ -79,7 +79,7 @@ public class BackgroundPanel : MonoBehaviour
     public void ShowMainBg()
     {
         Debug.Log("ShowMainBg  enter");
-        this.status = 1;
+        this.status = STATUS_MAIN;
         this._sprite.spriteName = "bg1";
         this._sprite.transform.localPosition = new Vector3(0f, 0f, 3f);
         this._sprite.transform.localScale = new Vector3(768f, 1136f, 1f);
@@ -88,7 +88,7 @@ public class BackgroundPanel : MonoBehaviour
     public void ShowGameBg()
     {
         Debug.Log("ShowGameBg  enter");
-        this.status = 2;
+        this.status = STATUS_GAME;
         this._sprite.spriteName = "gameBg";
         // The second assignment wins, so the game screen shows "bg1" too.
         this._sprite.spriteName = "bg1";
