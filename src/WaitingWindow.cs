@@ -47,8 +47,8 @@ public class WaitingWindow : MonoBehaviour
             UnityEngine.Object.Destroy(_window);
         }
         _window = (UnityEngine.Object.Instantiate(waitingWindowPrefab) as GameObject);
-        UILabel uilabel = (_window.transform.FindChild("WaitingLabel").GetComponent(typeof(UILabel)) as UILabel);
-        uilabel.text = message;
+        UILabel label = (_window.transform.FindChild("WaitingLabel").GetComponent(typeof(UILabel)) as UILabel);
+        label.text = message;
         _waitEvent = waitEvent;
         _timeout = timeout;
         // The timeout clock restarts on every display call, so repeated calls keep extending the
@@ -69,11 +69,11 @@ public class WaitingWindow : MonoBehaviour
 
     public bool IsWaitingRequestProductInfo()
     {
-        return _waitEvent == 1;
+        return _waitEvent == WAITING_REQUEST_PRODUCT;
     }
 
     public bool IsWaitingBuy()
     {
-        return _waitEvent == 2;
+        return _waitEvent == WAITING_BUY_PRODUCT;
     }
 }
