@@ -18,8 +18,7 @@ public class AutoScrollLabel : MonoBehaviour {
 	void Start () {
 		_instance = this;
 		_panelOrigPosition = transform.parent.localPosition;
-		Component _comp = transform.parent.GetComponent(typeof(UIPanel));
-		_panel = _comp as UIPanel;
+		_panel = transform.parent.GetComponent(typeof(UIPanel)) as UIPanel;
 		_origClipY = _panel.clipRange.y;
 		// Computed here but not read anywhere in this class.
 		_yGap = _panelOrigPosition.y - _origClipY;
