@@ -62,11 +62,11 @@ public class CharacterAction : MonoBehaviour
         // triggered.
         switch (this.actionType)
         {
-            case 1:
+            case ACTION_TYPE_SCALE_BIG:
                 break;
-            case 2:
+            case ACTION_TYPE_SCALE_NORMAL:
                 break;
-            case 3:
+            case ACTION_TYPE_SHAKE_ATTCK:
                 // Rotates only on the first frame, then snaps back on the next.
                 if (this.actionFrame == 0)
                 {
@@ -79,7 +79,7 @@ public class CharacterAction : MonoBehaviour
                     base.transform.localRotation = this._orignalRotation;
                 }
                 break;
-            case 4:
+            case ACTION_TYPE_SHAKE_BE_ATTCK:
                 // Jitters for frames 0 to 10 by whole units between -3 and 2, since the integer
                 // form of Random.Range excludes the upper bound.
                 if (this.actionFrame <= 10)
@@ -93,11 +93,11 @@ public class CharacterAction : MonoBehaviour
                     base.transform.localRotation = this._orignalRotation;
                 }
                 break;
-            case 5:
+            case ACTION_TYPE_DEAD:
                 break;
             // Tilts 1 degree per frame for frames 0 to 5, then back 1 degree per frame for 6 to
             // 10, ending 1 degree off before the reset.
-            case 9:
+            case ACTION_TYPE_AI_ATTACK:
                 if (this.actionFrame <= 10)
                 {
                     if (this.actionFrame <= 5)
@@ -116,7 +116,7 @@ public class CharacterAction : MonoBehaviour
                     this.actionType = 0;
                 }
                 break;
-            case 6:
+            case ACTION_TYPE_ATTACK:
                 // Mirror of type 9: tilts the other way first.
                 if (this.actionFrame <= 10)
                 {
@@ -145,7 +145,7 @@ public class CharacterAction : MonoBehaviour
     {
         switch (type)
         {
-            case 1:
+            case ACTION_TYPE_SCALE_BIG:
                 // Enlarges the sprite to 1.1 times its start scale; type 2 or 5 restores it.
                 this._characterSprite.transform.localScale = new Vector3(this._orignalScale.x * 1.1f, this._orignalScale.y * 1.1f, this._orignalScale.z * 1.1f);
                 // The four dots are made only once; a repeat trigger while they exist only
@@ -157,7 +157,7 @@ public class CharacterAction : MonoBehaviour
                     this._focusDot1.transform.localPosition = new Vector3(0f, 0f, -1f);
                     this._focusDot1.transform.localScale = new Vector3(1f, 1f, 1f);
                     CharacterFocusDot characterFocusDot = (this._focusDot1.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(1);
+                    characterFocusDot.SetDirection(CharacterFocusDot.DIRECTION_UP);
                     this._focusDot2 = (UnityEngine.Object.Instantiate(this.focusDot) as GameObject);
                     this._focusDot2.transform.parent = base.transform;
                     // The dots sit at the corners of a 139 by 99 box and each starts moving along
@@ -165,22 +165,22 @@ public class CharacterAction : MonoBehaviour
                     this._focusDot2.transform.localPosition = new Vector3(0f, 99f, -1f);
                     this._focusDot2.transform.localScale = new Vector3(1f, 1f, 1f);
                     characterFocusDot = (this._focusDot2.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(3);
+                    characterFocusDot.SetDirection(CharacterFocusDot.DIRECTION_RIGHT);
                     this._focusDot3 = (UnityEngine.Object.Instantiate(this.focusDot) as GameObject);
                     this._focusDot3.transform.parent = base.transform;
                     this._focusDot3.transform.localPosition = new Vector3(139f, 99f, -1f);
                     this._focusDot3.transform.localScale = new Vector3(1f, 1f, 1f);
                     characterFocusDot = (this._focusDot3.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(2);
+                    characterFocusDot.SetDirection(CharacterFocusDot.DIRECTION_DOWN);
                     this._focusDot4 = (UnityEngine.Object.Instantiate(this.focusDot) as GameObject);
                     this._focusDot4.transform.parent = base.transform;
                     this._focusDot4.transform.localPosition = new Vector3(139f, 0f, -1f);
                     this._focusDot4.transform.localScale = new Vector3(1f, 1f, 1f);
                     characterFocusDot = (this._focusDot4.GetComponent(typeof(CharacterFocusDot)) as CharacterFocusDot);
-                    characterFocusDot.SetDirection(4);
+                    characterFocusDot.SetDirection(CharacterFocusDot.DIRECTION_LEFT);
                 }
                 break;
-            case 2:
+            case ACTION_TYPE_SCALE_NORMAL:
                 if (this._focusDot1 != null)
                 {
                     // The dot fields are not set to null here, so a later type 1 sees them as
@@ -194,15 +194,15 @@ public class CharacterAction : MonoBehaviour
                 this.actionType = type;
                 this.actionFrame = 0;
                 break;
-            case 3:
+            case ACTION_TYPE_SHAKE_ATTCK:
                 this.actionType = type;
                 this.actionFrame = 0;
                 break;
-            case 4:
+            case ACTION_TYPE_SHAKE_BE_ATTCK:
                 this.actionType = type;
                 this.actionFrame = 0;
                 break;
-            case 5:
+            case ACTION_TYPE_DEAD:
                 // The grey tint is not undone by Reset, so a KO character stays dark.
                 this._characterSprite.color = new Color(0.1f, 0.1f, 0.1f);
                 if (this._focusDot1 != null)
@@ -218,22 +218,22 @@ public class CharacterAction : MonoBehaviour
                 // The target marker is hidden by scale, while type 7 hides it by alpha.
                 this._attackSprite.transform.localScale = new Vector3(0f, 0f, 0f);
                 break;
-            case 6:
-                this.actionType = 6;
+            case ACTION_TYPE_ATTACK:
+                this.actionType = ACTION_TYPE_ATTACK;
                 this.actionFrame = 0;
                 break;
-            case 9:
-                this.actionType = 9;
+            case ACTION_TYPE_AI_ATTACK:
+                this.actionType = ACTION_TYPE_AI_ATTACK;
                 this.actionFrame = 0;
                 break;
-            case 7:
+            case ACTION_TYPE_DEATTACK:
                 this._attackSprite.alpha = 0f;
                 this._attackSprite.MarkAsChanged();
                 break;
-            case 8:
+            case ACTION_TYPE_SHAKE_BE_ATTCK_SMALL:
                 // Small hit reuses the shake with the frame counter at 3, so it runs 8 frames
                 // instead of 11.
-                this.actionType = 4;
+                this.actionType = ACTION_TYPE_SHAKE_BE_ATTCK;
                 this.actionFrame = 3;
                 break;
         }

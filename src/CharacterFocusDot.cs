@@ -29,48 +29,48 @@ public class CharacterFocusDot : MonoBehaviour
     {
         switch (this.direction)
         {
-            case 1:
+            case DIRECTION_UP:
                 // Up and right snap to the far edge one step before they would pass it, so the
                 // corner is exactly 99 or 139.
                 if (base.transform.localPosition.y >= 99f - this.speed)
                 {
                     base.transform.localPosition = new Vector3(base.transform.localPosition.x, 99f, base.transform.localPosition.z);
-                    this.direction = 3;
+                    this.direction = DIRECTION_RIGHT;
                 }
                 else
                 {
                     base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.speed, base.transform.localPosition.z);
                 }
                 break;
-            case 3:
+            case DIRECTION_RIGHT:
                 if (base.transform.localPosition.x >= 139f - this.speed)
                 {
                     base.transform.localPosition = new Vector3(139f, base.transform.localPosition.y, base.transform.localPosition.z);
-                    this.direction = 2;
+                    this.direction = DIRECTION_DOWN;
                 }
                 else
                 {
                     base.transform.localPosition = new Vector3(base.transform.localPosition.x + this.speed, base.transform.localPosition.y, base.transform.localPosition.z);
                 }
                 break;
-            case 2:
+            case DIRECTION_DOWN:
                 // Down and left move until they go below 0 and snap to 0 only then, so they travel
                 // one extra step; from 99 in steps of 3 the dot reaches -3 before snapping.
                 if (base.transform.localPosition.y < 0f)
                 {
                     base.transform.localPosition = new Vector3(base.transform.localPosition.x, 0f, base.transform.localPosition.z);
-                    this.direction = 4;
+                    this.direction = DIRECTION_LEFT;
                 }
                 else
                 {
                     base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y - this.speed, base.transform.localPosition.z);
                 }
                 break;
-            case 4:
+            case DIRECTION_LEFT:
                 if (base.transform.localPosition.x < 0f)
                 {
                     base.transform.localPosition = new Vector3(0f, base.transform.localPosition.y, base.transform.localPosition.z);
-                    this.direction = 1;
+                    this.direction = DIRECTION_UP;
                 }
                 else
                 {
