@@ -8,12 +8,12 @@ public class CharacterMask : MonoBehaviour
     {
         this._sprite = (this.GetComponent(typeof(UISprite)) as UISprite);
         // The sprite name is used as the hero lookup key.
-        HeroVO heroByName = HeroManager.GetInstance().GetHeroByName(this._sprite.spriteName);
-        if (heroByName != null)
+        HeroVO hero = HeroManager.GetInstance().GetHeroByName(this._sprite.spriteName);
+        if (hero != null)
         {
             // Each hero type gets a fixed tint; other types keep the current color but still mark
             // the sprite changed.
-            switch (heroByName.HeroType)
+            switch (hero.HeroType)
             {
                 case 1:
                     this._sprite.color = new Color(1f, 0.38f, 0.38f, 1f);

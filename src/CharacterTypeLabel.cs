@@ -8,13 +8,13 @@ public class CharacterTypeLabel : MonoBehaviour
     {
         this._label = (this.GetComponent(typeof(UILabel)) as UILabel);
         // Reads the hero from the sibling CharacterSprite, so the parent must have one.
-        UISprite uISprite = base.transform.parent.FindChild("CharacterSprite").GetComponent(typeof(UISprite)) as UISprite;
-        HeroVO heroByName = HeroManager.GetInstance().GetHeroByName(uISprite.spriteName);
-        if (heroByName != null)
+        UISprite characterSprite = base.transform.parent.FindChild("CharacterSprite").GetComponent(typeof(UISprite)) as UISprite;
+        HeroVO hero = HeroManager.GetInstance().GetHeroByName(characterSprite.spriteName);
+        if (hero != null)
         {
             // Each hero type shows its own localized text; any other type hides the label by
             // scaling it to zero.
-            switch (heroByName.HeroType)
+            switch (hero.HeroType)
             {
                 case 1:
                     this._label.text = LangManager.GetInstance().GetString(0x1a);
