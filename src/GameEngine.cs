@@ -601,7 +601,7 @@ public class GameEngine : MonoBehaviour
 			StepPanel.GetInstance().InitStep(StageManager.GetInstance().StageStepLimit());
 		}
 		
-		row = StageManager.GetInstance().GetStageColum();
+		row = StageManager.GetInstance().GetStageRow();
 		
         _moveCubeX = _moveCubeY = -1;
 		

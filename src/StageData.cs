@@ -80,7 +80,7 @@ public class StageData
 	private const int TUTORIAL_STEPS = 30;
 
 	/// <summary>
-	/// Fills data[row, colum] with the stage's layout for its rows (StageManager.GetStageColum: 8
+	/// Fills data[row, colum] with the stage's layout for its rows (StageManager.GetStageRow: 8
 	/// up to stage 70, then 9) by 8 columns, clears the rest of the array, sets the time limit
 	/// (120 seconds on the first planet, 30 more on each of the next three) and the step limit,
 	/// and returns the number of wall cells.

@@ -50,7 +50,7 @@ public class StageManager
 
         // The row bound comes from the stage number: 8 up to stage 70, and 9 after it. colum keeps
         // the engine value it got at construction.
-        row = GetStageColum(s);
+        row = GetStageRow(s);
 
         // This loads the layout into the shared 10x10 array and sets the time and step limits. Its
         // return value is the wall count.
@@ -66,7 +66,7 @@ public class StageManager
         _currentStage = stage;
 
         Debug.Log ("PPPPPPPPPPPPPPPPPPPPPPP 1");
-        row = GetStageColum(stage);
+        row = GetStageRow(stage);
 
         // 保存当前小关卡
         UserManager.GetInstance().Stage = _currentStage;
@@ -81,7 +81,7 @@ public class StageManager
         _currentStage++;    
 
         Debug.Log ("PPPPPPPPPPPPPPPPPPPPPPP 2");
-        row = GetStageColum(_currentStage);
+        row = GetStageRow(_currentStage);
 
         // 保存当前小关卡
         UserManager.GetInstance().Stage = _currentStage;
@@ -319,7 +319,7 @@ public class StageManager
     /// <summary>
     /// The first 70 stages use 8, and all later stages use 9.
     /// </summary>
-    public int GetStageColum(int s)
+    public int GetStageRow(int s)
     {
         if (s <= 70) {
             return 8;
@@ -330,7 +330,7 @@ public class StageManager
         }
     }
 
-    public int GetStageColum()
+    public int GetStageRow()
     {
         if (UserManager.GetInstance ().Stage <= 70) {
             return 8;
