@@ -201,9 +201,9 @@ public class GameView : MonoBehaviour
 	public void NotifyGameClearFinish()
 	{
 		Debug.Log("NotifyGameClearFinish   stage=" + UserManager.GetInstance().Stage);
-		// Stages 1, 9, 17 and so on (Stage % 8 == 1) lead to the world view instead of the
+		// The first stage of each planet (1, 9, 17 and so on) leads to the world view instead of the
 		// level-up view.
-		if(UserManager.GetInstance().Stage % 8 == 1)
+		if(UserManager.GetInstance().Stage % StagePanel.STAGE_NUM_PER_PLANET == 1)
 		{
 			GameEngine.GetInstance().GameDestroy();
 			UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_WORLD);

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The stage selection panel. A planet holds STAGE_NUM_PER_PLANET stages (GameView opens the world
-/// view at Stage % 8 == 1), and four planets make the last stage. The instance is set in Awake so
-/// StageManager finds it while the panel's view is hidden.
+/// view at the first stage of each), and four planets make the last stage. The instance is set in
+/// Awake so StageManager finds it while the panel's view is hidden.
 /// </summary>
 public class StagePanel : MonoBehaviour
 {
