@@ -7,7 +7,7 @@ public class FloatingText : MonoBehaviour
     private const int TOTAL_DISAPPEAR_FRAMES = 80;
     private int totalFrames;
     private int _frames;
-    private float X_STEP = 0.6f;
+    private float Y_STEP = 0.6f;
     private UILabel _label;
 
     private void Start()
@@ -17,10 +17,10 @@ public class FloatingText : MonoBehaviour
         this._label = (base.transform.FindChild("textLabel").GetComponent(typeof(UILabel)) as UILabel);
     }
 
-    public void SetXStep(float f)
+    public void SetYStep(float f)
     {
         // Default rise is 0.6 units per frame; 120 units over the full 200 frames.
-        X_STEP = f;
+        Y_STEP = f;
     }
 
     private void Update()
@@ -32,7 +32,7 @@ public class FloatingText : MonoBehaviour
         {
             UnityEngine.Object.Destroy(base.gameObject);
         }
-        base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.X_STEP, base.transform.localPosition.z);
+        base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.Y_STEP, base.transform.localPosition.z);
         // After frame 100 alpha drops by 10 percent each frame, to about 0.0000266 of the start
         // value (0.9^100) by frame 200.
         if (this._frames > 100)

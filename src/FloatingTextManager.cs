@@ -34,7 +34,7 @@ public class FloatingTextManager : MonoBehaviour {
 
         _currentText.transform.localPosition = new Vector3(x, y, -2f);
         FloatingText ft = _currentText.GetComponent( typeof (FloatingText)) as FloatingText;
-        ft.SetXStep(floatSpeed);
+        ft.SetYStep(floatSpeed);
 
         UILabel label;
         label = _currentText.transform.FindChild("textLabel").GetComponent(typeof(UILabel)) as UILabel;
