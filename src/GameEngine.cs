@@ -469,17 +469,17 @@ public class GameEngine : MonoBehaviour
 		{
 			switch (UIManager.GetInstance().CurrentView)
 			{
-				case 2:
+				case VIEW_ID.VIEW_ID_GAME:
 					GameView.GetInstance().GamePause();
 					break;
-				case 3:
-				case 4:
-				case 5:
-				case 6:
-				case 7:
-					UIManager.GetInstance().ShowView(1);
+				case VIEW_ID.VIEW_ID_LEVEL_UP:
+				case VIEW_ID.VIEW_ID_MAIN_WORLD:
+				case VIEW_ID.VIEW_ID_STAGE_PANEL_2:
+				case VIEW_ID.VIEW_ID_PURCHASE_CORNS:
+				case VIEW_ID.VIEW_ID_ABOUT:
+					UIManager.GetInstance().ShowView(VIEW_ID.VIEW_ID_MAIN_MENU);
 					break;
-				case 1:
+				case VIEW_ID.VIEW_ID_MAIN_MENU:
 					Application.Quit();
 					break;
 			}
@@ -780,29 +780,29 @@ public class GameEngine : MonoBehaviour
 		{
 			if (hPower+vPower > 6)
 			{
-				powerType = 5;
+				powerType = GameCube.POWER_DESTROY_THIS_TYPE;
 			}else 
 			{
-				powerType = 4;
+				powerType = GameCube.POWER_DESTROY_CROSS;
 			}
 		}else if (hPower > 3) 
 		{
 			if (hPower > 4)
 			{
-				powerType = 3;
+				powerType = GameCube.POWER_DESTROY_COLUM;
 			}else 
 			{
-				powerType = 1;
+				powerType = GameCube.POWER_BOMB;
 			}
 
 		}else if (vPower > 3)
 		{
 			if (vPower > 4)
 			{
-				powerType = 2;
+				powerType = GameCube.POWER_DESTROY_ROW;
 			}else 
 			{
-				powerType = 1;
+				powerType = GameCube.POWER_BOMB;
 			}
 		}
 		
@@ -942,7 +942,7 @@ public class GameEngine : MonoBehaviour
 		Debug.Log ("Invoke power type="+type);
 		switch (type)
 		{
-		case 1:
+		case GameCube.POWER_BOMB:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_FIRE, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicSquarePrefab) as GameObject;
@@ -956,7 +956,7 @@ public class GameEngine : MonoBehaviour
 					}
 				break;
 			}
-		case 5:
+		case GameCube.POWER_DESTROY_THIS_TYPE:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_YELLOW, 100, 3);
 				int type1 = UnityEngine.Random.Range(1, _cubeTypeCount+1);
@@ -980,7 +980,7 @@ public class GameEngine : MonoBehaviour
 				}
 				break;
 			}
-		case 3:
+		case GameCube.POWER_DESTROY_COLUM:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
@@ -994,7 +994,7 @@ public class GameEngine : MonoBehaviour
 				
 				break;
 			}
-		case 2:
+		case GameCube.POWER_DESTROY_ROW:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
@@ -1007,7 +1007,7 @@ public class GameEngine : MonoBehaviour
 				}
 				break;
 			}
-		case 4:
+		case GameCube.POWER_DESTROY_CROSS:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
 				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
@@ -1701,18 +1701,18 @@ public class GameEngine : MonoBehaviour
         // Understand the slide direction.
 		switch (direction)
 		{
-			case 0:
+			case GameCube.TOUCH_DIRECTION_NONE:
 				return;
-			case HINT_DRECTION_UP:
+			case GameCube.TOUCH_DIRECTION_LEFT:
 				newY = _pressedCubeY - 1;
 				break;
-			case HINT_DRECTION_DOWN:
+			case GameCube.TOUCH_DIRECTION_RIGHT:
 				newY= _pressedCubeY + 1;
 				break;
-			case HINT_DRECTION_RIGHT:
+			case GameCube.TOUCH_DIRECTION_DOWN:
 				newX= _pressedCubeX - 1;
 				break;
-			case HINT_DRECTION_LEFT:
+			case GameCube.TOUCH_DIRECTION_UP:
 				newX= _pressedCubeX + 1;
 				break;
 		}
@@ -1736,7 +1736,7 @@ public class GameEngine : MonoBehaviour
 			
 			powerGemFlag = true;
 			
-			if (direction != HINT_DRECTION_LEFT)
+			if (direction != GameCube.TOUCH_DIRECTION_UP)
 			{
 				if (_data[xCo, yCo] == GAME_CUBE_DESTROYING)
 				{

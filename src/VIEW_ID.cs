@@ -1,7 +1,7 @@
 /// <summary>
 /// The ids of the scene's views, as UIManager.ShowView takes them and UIManager.CurrentView
-/// reports them. GameEngine.OnGUI reads the same numbers for the back key: 1 quits, 2 pauses, 3 to
-/// 7 return to 1.
+/// reports them. GameEngine.OnGUI reads them for the back key: the main menu quits, the game
+/// pauses, the others return to the main menu.
 /// </summary>
 public class VIEW_ID
 {
