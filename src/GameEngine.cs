@@ -945,10 +945,10 @@ public class GameEngine : MonoBehaviour
 		case GameCube.POWER_BOMB:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_FIRE, 100, 3);
-				GameObject hint = UnityEngine.Object.Instantiate(magicSquarePrefab) as GameObject;
-				hint.transform.parent = _gamePanel.transform;
-				hint.transform.localScale = new Vector3(1, 1, 1);
-				hint.transform.localPosition = GetCubePosition(xCo, yCo);
+				GameObject effect = UnityEngine.Object.Instantiate(magicSquarePrefab) as GameObject;
+				effect.transform.parent = _gamePanel.transform;
+				effect.transform.localScale = new Vector3(1, 1, 1);
+				effect.transform.localPosition = GetCubePosition(xCo, yCo);
 				for (int i = xCo-1; i <= xCo+1; i++)
 					for (int j = yCo-1; j <= yCo+1; j++)
 					{
@@ -983,10 +983,10 @@ public class GameEngine : MonoBehaviour
 		case GameCube.POWER_DESTROY_COLUM:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
-				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
-				hint.transform.parent = _gamePanel.transform;
-				hint.transform.localScale = new Vector3(1, 1, 1);
-				hint.transform.localPosition = GetCubePosition(0, yCo);
+				GameObject effect = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
+				effect.transform.parent = _gamePanel.transform;
+				effect.transform.localScale = new Vector3(1, 1, 1);
+				effect.transform.localPosition = GetCubePosition(0, yCo);
 				for (int i = 0; i < row; i++)
 				{
 					DestroyCube(i, yCo);
@@ -997,10 +997,10 @@ public class GameEngine : MonoBehaviour
 		case GameCube.POWER_DESTROY_ROW:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
-				GameObject hint = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
-				hint.transform.parent = _gamePanel.transform;
-				hint.transform.localScale = new Vector3(1, 1, 1);
-				hint.transform.localPosition = GetCubePosition(xCo, row/2);
+				GameObject effect = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
+				effect.transform.parent = _gamePanel.transform;
+				effect.transform.localScale = new Vector3(1, 1, 1);
+				effect.transform.localPosition = GetCubePosition(xCo, row/2);
 				for (int i = 0; i < colum; i++)
 				{
 					DestroyCube(xCo, i);
@@ -1010,18 +1010,18 @@ public class GameEngine : MonoBehaviour
 		case GameCube.POWER_DESTROY_CROSS:
 			{
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_LIGHT, 100, 3);
-				GameObject hint = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
-				hint.transform.parent = _gamePanel.transform;
-				hint.transform.localScale = new Vector3(1, 1, 1);
-				hint.transform.localPosition = GetCubePosition(0, yCo);
+				GameObject effect = UnityEngine.Object.Instantiate(magicColumPrefab) as GameObject;
+				effect.transform.parent = _gamePanel.transform;
+				effect.transform.localScale = new Vector3(1, 1, 1);
+				effect.transform.localPosition = GetCubePosition(0, yCo);
 				for (int i = 0; i < row; i++)
 				{
 					DestroyCube(i, yCo);
 				}
-				hint = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
-				hint.transform.parent = _gamePanel.transform;
-				hint.transform.localScale = new Vector3(1, 1, 1);
-				hint.transform.localPosition = GetCubePosition(xCo, row/2);
+				effect = UnityEngine.Object.Instantiate(magicRowPrefab) as GameObject;
+				effect.transform.parent = _gamePanel.transform;
+				effect.transform.localScale = new Vector3(1, 1, 1);
+				effect.transform.localPosition = GetCubePosition(xCo, row/2);
 				for (int i = 0; i < colum; i++)
 				{
 					DestroyCube(xCo, i);
@@ -1049,13 +1049,13 @@ public class GameEngine : MonoBehaviour
     // Add time if player uses coupon.
 	public void AddTime(float second)
 	{
-		int timeLeft;
+		int elapsedSeconds;
 		System.DateTime now = System.DateTime.Now;
 		double diff = now.Subtract(_gameStartTime).TotalMilliseconds;
-		timeLeft = (int)(diff/1000);
-		if (second > timeLeft)
+		elapsedSeconds = (int)(diff/1000);
+		if (second > elapsedSeconds)
 		{
-			second = timeLeft;
+			second = elapsedSeconds;
 		}
 		_gameStartTime = _gameStartTime.AddSeconds(second);
 		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_CLOCK, 100, 3);
@@ -1392,22 +1392,22 @@ public class GameEngine : MonoBehaviour
 		    && xCo > 0 && !StageManager.GetInstance().BackgroundBlockWall(xCo-1, yCo) && !StageManager.GetInstance().BackgroundBlockChain(xCo-1, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(xCo-1, yCo)
 		    && _data[xCo-1, yCo] == GAME_CUBE_NONE)
 		{
-			int drctn = 0;
+			int fallLevels = 0;
 			for (int i = xCo-1; i >= 0; i--)
 			{
 				if (_data[i,yCo] == GAME_CUBE_NONE && !StageManager.GetInstance().BackgroundBlockWall(i, yCo) && !StageManager.GetInstance().BackgroundBlockChain(i, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(i, yCo)) 
 				{
-					drctn++;
+					fallLevels++;
 				}else {
 					break;
 				}
 			}
 			
 			currentCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-			currentCube.FallNLevel(drctn);
+			currentCube.FallNLevel(fallLevels);
 			
 			_data[xCo, yCo] = GAME_CUBE_NONE;
-			FallNLevel(xCo, yCo, drctn);
+			FallNLevel(xCo, yCo, fallLevels);
             Debug.Log("CubeAtPosition fall N level  1");
 
 			_moveCubeX = _moveCubeY = -1;
@@ -1588,23 +1588,23 @@ public class GameEngine : MonoBehaviour
 			if (xCo > 0 && !StageManager.GetInstance().BackgroundBlockWall(xCo-1, yCo) && !StageManager.GetInstance().BackgroundBlockChain(xCo-1, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(xCo-1, yCo)
 			    && _data[xCo-1, yCo] == GAME_CUBE_NONE)
 			{
-				int drctn = 0;
+				int fallLevels = 0;
 				for (int i = xCo-1; i >= 0; i--)
 				{
 					if (_data[i,yCo] == GAME_CUBE_NONE && !StageManager.GetInstance().BackgroundBlockWall(i, yCo) && !StageManager.GetInstance().BackgroundBlockChain(i, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(i, yCo)) 
 					{
-						drctn++;
+						fallLevels++;
 					}else {
 						break;
 					}
 				}
 				
 				GameCube currentCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-				currentCube.FallNLevel(drctn);
-				Debug.Log("NotifyCubeNChained  fall n level  2   N=" + drctn + ",[" + xCo + "," + yCo + "]");
+				currentCube.FallNLevel(fallLevels);
+				Debug.Log("NotifyCubeNChained  fall n level  2   N=" + fallLevels + ",[" + xCo + "," + yCo + "]");
 
 				_data[xCo, yCo] = GAME_CUBE_NONE;
-				FallNLevel(xCo, yCo, drctn);
+				FallNLevel(xCo, yCo, fallLevels);
 			}
 		}else {
 			_moveCubeX = xCo;
@@ -1626,12 +1626,12 @@ public class GameEngine : MonoBehaviour
             if (xCo > 0 && !StageManager.GetInstance().BackgroundBlockWall(xCo - 1, yCo) && !StageManager.GetInstance().BackgroundBlockChain(xCo - 1, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(xCo - 1, yCo)
                 && _data[xCo - 1, yCo] == GAME_CUBE_NONE)
             {
-                int drctn = 0;
+                int fallLevels = 0;
                 for (int i = xCo - 1; i >= 0; i--)
                 {
                     if (_data[i, yCo] == GAME_CUBE_NONE && !StageManager.GetInstance().BackgroundBlockWall(i, yCo) && !StageManager.GetInstance().BackgroundBlockChain(i, yCo) && !StageManager.GetInstance().BackgroundBlockDChain(i, yCo))
                     {
-                        drctn++;
+                        fallLevels++;
                     }
                     else
                     {
@@ -1640,11 +1640,11 @@ public class GameEngine : MonoBehaviour
                 }
 
                 GameCube gameCube = cube.GetComponent(typeof(GameCube)) as GameCube;
-                gameCube.FallNLevel(drctn);
-                Debug.Log("NotifyCubeNChained  fall n level  2   N=" + drctn + ",[" + xCo + "," + yCo + "]");
+                gameCube.FallNLevel(fallLevels);
+                Debug.Log("NotifyCubeNChained  fall n level  2   N=" + fallLevels + ",[" + xCo + "," + yCo + "]");
 
                 _data[xCo, yCo] = GAME_CUBE_NONE;
-                FallNLevel(xCo, yCo, drctn);
+                FallNLevel(xCo, yCo, fallLevels);
 
                 return;
             }
