@@ -123,14 +123,14 @@ public class GameCube : MonoBehaviour {
 			return;
 		}
 		if(_pendingDestroy) {
-            bool b = false;
+            bool chainAbsorbed = false;
             
 			_pendingDestroyFrameCount++;
             // Effect and bomb fire once, when the counter reaches 2 plus the requested delay; the
             // piece is removed later, at 7 plus the same delay, so the effect shows for five
             // frames first.
             if (_pendingDestroyFrameCount == PENDING_DESTROY_FRAME_COUNT + _delayFrames) {
-                b = InvokeDestroyEffect(false);
+                chainAbsorbed = InvokeDestroyEffect(false);
 
                 // 道具
                 InvokePower();
@@ -138,7 +138,7 @@ public class GameCube : MonoBehaviour {
             
             // True means a chain overlay absorbed the hit: the piece survives, leaves the destroy
             // state and snaps back to where it stood when the destroy began.
-            if (b) {
+            if (chainAbsorbed) {
                 // 沒有特效
 				_pendingDestroy = false;
 				_pendingDestroyFrameCount = 0;
@@ -344,7 +344,7 @@ public class GameCube : MonoBehaviour {
 					_sniffFlag = !_sniffFlag;
 				}
 			}
-			transform.transform.localRotation = new Quaternion(_sniffOriRotate.x , _sniffOriRotate.y, _sniffOriRotate.z + _sniffHorAmt, _sniffOriRotate.w);
+			transform.localRotation = new Quaternion(_sniffOriRotate.x , _sniffOriRotate.y, _sniffOriRotate.z + _sniffHorAmt, _sniffOriRotate.w);
 			// Rotation steps are 0.05, so the amount rarely hits exactly zero; a small window
 			// around zero stands in for the rest position.
 			if(_sniffHorAmt < 0.05f && _sniffHorAmt > -0.05f) {
