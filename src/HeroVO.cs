@@ -350,8 +350,8 @@ public class HeroVO {
   	
   	int ran = Random.Range(0,1000);
   	float critR = GetCriticalRate(level);
-  	float num = critR * 1000.0f;
-  	if(ran <= num) {
+  	float threshold = critR * 1000.0f;
+  	if(ran <= threshold) {
   		return this.critAmt;
   	}
   	return 1.0f;
